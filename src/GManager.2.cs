@@ -72,4 +72,32 @@ public partial class GManager : MonoBehaviour
 
     public int[,] tekiSyutu = new int[30, 8];
 
+    /// <summary>
+    /// Fills the tables above from Resources/database.txt: one entry a line, tab-separated: the
+    /// table's field name, the index, then the values. Text tables take the five languages of one
+    /// id ([language, id]; waza and wazaS are [move, language]); number tables take a row's columns.
+    /// </summary>
+    void InitDatabase()
+    {
+        TextAsset data = Resources.Load<TextAsset>("database");
+        foreach (string line in data.text.Split('\n'))
+        {
+            string[] cell = line.TrimEnd('\r').Split('\t');
+            if (cell.Length < 3 || line.StartsWith("#")) continue;
+            object table = GetType().GetField(cell[0]).GetValue(this);
+            int id = int.Parse(cell[1]);
+            for (int i = 2; i < cell.Length; i++)
+            {
+                if (table is string[,] text)
+                {
+                    string value = cell[i].Replace("\\n", "\n");
+                    if (cell[0].StartsWith("waza")) text[id, i - 2] = value;
+                    else text[i - 2, id] = value;
+                }
+                else if (table is int[,] number) number[id, i - 2] = int.Parse(cell[i]);
+                else ((int[])table)[id] = int.Parse(cell[i]);
+            }
+        }
+    }
+
 }

@@ -87,11 +87,11 @@ public class SaveCtrl : MonoBehaviour
 
         GManager.instance.plKaiwa = ES3.Load("plKaiwa", 0);
 
-        // The default array sizes define the fresh-game shape; for example, party is 10 by 12 and
-        // LovePar is 3 by 3. Code that indexes these arrays relies on these sizes when no save
-        // exists.
+        // The default array sizes define the fresh-game shape; for example, Item has 17 slots,
+        // party is 10 by 12 and LovePar is 3 by 3. Code that indexes these arrays relies on these
+        // sizes when no save exists.
         GManager.instance.map = ES3.Load<int[]>("map", new int[4]);
-        GManager.instance.Item = ES3.Load<int[]>("Item", new int[8]);
+        GManager.instance.Item = ES3.Load<int[]>("Item", new int[17]);
         GManager.instance.zukan = ES3.Load<int[]>("zukan", new int[51]);
         GManager.instance.boss = ES3.Load<int[]>("boss", new int[12]);
         GManager.instance.party = ES3.Load<int[,]>("party", new int[10, 12]);

@@ -286,7 +286,7 @@ public class Title : MonoBehaviour
                 }
                 else
                 {
-                    GManager.instance.CurY = -80f;
+                    GManager.instance.CurY = -88f;
                 }
                
             }

@@ -1,0 +1,178 @@
+// The scenes by name, as the Unity project would hold them: each builder makes the scene's objects,
+// puts the game's scripts on them, wires their fields and gives the flowchart its Fungus blocks.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Fungus;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public partial class Host
+{
+    const string Lan = "(L[1-4])?";
+    static readonly Regex RoomName = new Regex("^Room" + Lan + "$");
+    static readonly Regex MapName = new Regex("^(Forest|Cave|Snow|Umi|CLoad)-[123]" + Lan + "$");
+    static readonly Regex BattleName = new Regex("^(Forest|Cave|Snow|Umi|CLoad|Boss)" + Lan + "$");
+
+    static bool Exists(string name) =>
+        name == "Logo" || name == "1_Title" || name == "Title" || name == "Loading" ||
+        RoomName.IsMatch(name) || MapName.IsMatch(name) || BattleName.IsMatch(name);
+
+    Flowchart chart;
+    Camera mainCamera;
+
+    void Build(string name)
+    {
+        Engine.BeginScene();
+        chart = Object("Flowchart").AddComponent<Flowchart>();
+        mainCamera = Object("Main Camera").AddComponent<Camera>();
+        mainCamera.tag = "MainCamera";
+        if (name == "Logo") Logo();
+        else if (name == "1_Title" || name == "Title") Title();
+        else if (name == "Loading") Loading();
+        else if (RoomName.IsMatch(name)) Room();
+        else if (MapName.IsMatch(name)) Field();
+        else Battle();
+        Engine.EndScene();
+    }
+
+    /// <summary>A scene object; a placeholder answers transform.Find with a blank child.</summary>
+    static GameObject Object(string name) => new GameObject(name) { placeholder = true };
+
+    static T Script<T>(string objectName) where T : Component => Object(objectName).AddComponent<T>();
+
+    /// <summary>Fields left unwired get a placeholder named after the field: an inactive child
+    /// object, a component on a child of its own, an asset; the flowchart and camera of the scene.</summary>
+    T Wire<T>(T script) where T : Component
+    {
+        for (var type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(script) != null) continue;
+                var t = f.FieldType;
+                if (t.Assembly != typeof(GameObject).Assembly || !typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
+                object value;
+                if (t == typeof(Flowchart)) value = chart;
+                else if (t == typeof(Camera)) value = mainCamera;
+                else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+                {
+                    var child = Object(f.Name);
+                    child.transform.SetParent(script.transform, false);
+                    if (t == typeof(GameObject)) { child.SetActive(false); value = child; }
+                    else value = child.AddComponent(t);
+                }
+                else
+                {
+                    var asset = (UnityEngine.Object)Activator.CreateInstance(t, true);
+                    asset.name = f.Name;
+                    value = asset;
+                }
+                f.SetValue(script, value);
+            }
+        return script;
+    }
+
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
+    // ---- Fungus blocks: a dialogue closed by one Submit, then the calls, each on a later frame.
+
+    static IEnumerator Dialogue() => Flowchart.WaitForSubmit();
+
+    static IEnumerator Call(GameObject target, string method)
+    {
+        target.SendMessage(method);
+        yield return null;
+    }
+
+    static IEnumerator Seconds(float s)
+    {
+        yield return new WaitForSeconds(s);
+    }
+
+    static IEnumerator Steps(IEnumerable<Func<IEnumerator>> steps)
+    {
+        foreach (var s in steps) yield return s();
+    }
+
+    /// <summary>Gives each message a block of steps.</summary>
+    void Block(IEnumerable<string> messages, params Func<IEnumerator>[] steps)
+    {
+        foreach (var m in messages) chart.blocks[m] = f => Steps(steps);
+    }
+
+    void Block(string message, params Func<IEnumerator>[] steps) => Block(new[] { message }, steps);
+
+    /// <summary>The usual block: its dialogue, then these methods on the controller.</summary>
+    void Talk(IEnumerable<string> messages, GameObject ctrl, params string[] methods) =>
+        Block(messages, new Func<IEnumerator>[] { Dialogue }.Concat(methods.Select(m => (Func<IEnumerator>)(() => Call(ctrl, m)))).ToArray());
+
+    void Talk(string message, GameObject ctrl, params string[] methods) => Talk(new[] { message }, ctrl, methods);
+
+    static IEnumerable<string> Numbered(string prefix, int from, int to, string suffix = "") =>
+        Enumerable.Range(from, to - from + 1).Select(i => prefix + i + suffix);
+
+    // ---- the scenes
+
+    void Logo()
+    {
+        Wire(Script<GManager>("GManager"));
+        Wire(Script<SoundManager>("SoundManager")).gameObject.AddComponent<AudioSource>();
+        Wire(Script<SeManager>("SeManager")).gameObject.AddComponent<AudioSource>();
+        Wire(Script<EffectManager>("EffectManager")).gameObject.AddComponent<AudioSource>();
+        Wire(Script<ResourceManager>("ResourceManager"));
+        Wire(Script<LogoCtrl>("LogoCtrl"));
+        Block("logo", () => Seconds(2f), () => LoadNext());
+    }
+
+    static IEnumerator LoadNext()
+    {
+        SceneManager.LoadScene(GManager.instance.nextScene);
+        yield return null;
+    }
+
+    GameObject SaveData()
+    {
+        Script<SaveCtrl>("saveData");
+        return Object("CanvasM");
+    }
+
+    void Title()
+    {
+        SaveData();
+        var title = Wire(Script<Title>("cursor"));
+        Talk("credit", title.gameObject, "talkEnd");
+    }
+
+    void Loading()
+    {
+        var loading = Script<Loading>("Loading");
+        Set(loading, "savedata", Script<SaveCtrl>("saveData").gameObject);
+        Wire(loading);
+    }
+
+    void Room()
+    {
+        SaveData();
+        var room = Wire(Script<roomCtrl>("cursor")).gameObject;
+        Talk(new[] { "start", "albumEnd", "talkEnd", "save" }.Concat(Numbered("home", 1, 7)), room, "talkEnd");
+        Talk(new[] { "go", "go-2" }, room, "chaSele");
+        Block("go-3", Dialogue, () => Seconds(1f), () => Call(room, "chaSele"));
+        Talk("go-4", room, "syuppatu");
+        Talk(Numbered("go", 1, 8), room, "bonus");
+        Talk(new[] { "albumT1", "albumT2", "album", "tomoTalk" }, room, "zukan");
+        Talk(new[] { "tamaTalk", "talk1-1", "talk2-1", "talk3-1" }, room, "seleTalk");
+        Talk(Numbered("album", 1, 23), room);
+    }
+
+    void Field()
+    {
+    }
+
+    void Battle()
+    {
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-in for Fungus (Fungus): a Flowchart keeps its integer and string variables and starts, from
+// the next frame, the block that answers a message. The blocks are scene content: the host (play/)
+// gives each scene's flowchart its blocks. A block's dialogue waits for one Submit press.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Fungus
+{
+    public class Flowchart : MonoBehaviour
+    {
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly Dictionary<string, string> strings = new Dictionary<string, string>();
+
+        /// <summary>The blocks of this flowchart by the message that starts them.</summary>
+        public Dictionary<string, Func<Flowchart, IEnumerator>> blocks = new Dictionary<string, Func<Flowchart, IEnumerator>>();
+
+        /// <summary>Raised for every message received (the host prints it).</summary>
+        public static event Action<Flowchart, string> MessageReceived;
+
+        public void SendFungusMessage(string message)
+        {
+            MessageReceived?.Invoke(this, message);
+            if (blocks.TryGetValue(message, out var block)) StartCoroutine(Run(block));
+        }
+
+        IEnumerator Run(Func<Flowchart, IEnumerator> block)
+        {
+            yield return null;
+            yield return StartCoroutine(block(this));
+        }
+
+        /// <summary>A Say dialogue: open until one Submit press closes it.</summary>
+        public static IEnumerator WaitForSubmit()
+        {
+            while (!Input.GetButtonDown("Submit")) yield return null;
+            yield return null;
+        }
+
+        public void SetIntegerVariable(string key, int value) => ints[key] = value;
+        public int GetIntegerVariable(string key) => ints.TryGetValue(key, out var v) ? v : 0;
+        public void SetStringVariable(string key, string value) => strings[key] = value;
+        public string GetStringVariable(string key) => strings.TryGetValue(key, out var v) ? v : "";
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Unity UI (UnityEngine.UI): Image and Slider keep the values the scripts set.
+namespace UnityEngine.UI
+{
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public float fillAmount = 1f;
+    }
+
+    public class Slider : Behaviour
+    {
+        public float maxValue = 1f;
+        public float value;
+    }
+}
