@@ -158,7 +158,9 @@ public partial class Host
     {
         SaveData();
         var room = Wire(Script<roomCtrl>("cursor")).gameObject;
-        Talk(new[] { "start", "albumEnd", "talkEnd", "save" }.Concat(Numbered("home", 1, 7)), room, "talkEnd");
+        Talk(new[] { "start", "save" }.Concat(Numbered("home", 1, 7)), room, "talkEnd");
+        // Cancel on a list sends these with gameState unchanged, so no dialogue waits for a Submit.
+        Block(new[] { "albumEnd", "talkEnd" }, () => Call(room, "talkEnd"));
         Talk(new[] { "go", "go-2" }, room, "chaSele");
         Block("go-3", Dialogue, () => Seconds(1f), () => Call(room, "chaSele"));
         Talk("go-4", room, "syuppatu");

@@ -934,7 +934,7 @@ public class roomCtrl : MonoBehaviour
                     // Counts the same range as syuppatu, so the bonus granted matches the message
                     // shown in the bonus window.
                     int z = 0;
-                    for (int i = 1; i < 50; i++)
+                    for (int i = 1; i <= 50; i++)
                     {
                         if (GManager.instance.zukan[i] == 1)
                         {
@@ -1393,7 +1393,7 @@ public class roomCtrl : MonoBehaviour
                 string cardName = "Fcard" + GManager.instance.selectKekka;
                 if ((GManager.instance.selectKekka == 13 && GManager.instance.FriendFlg[13] >= 6) || (GManager.instance.selectKekka == 12 && GManager.instance.FriendFlg[12] >= 6))
                 { cardName += "a"; }else 
-                if (GManager.instance.FriendFlg[GManager.instance.selectKekka] >= 3)
+                if (GManager.instance.FriendFlg[GManager.instance.selectKekka] >= 3 && GManager.instance.selectKekka != 12 && GManager.instance.selectKekka != 13)
                     { cardName += "a"; }
                 Transform ch = ResourceManager.instance.system[3].transform.Find("memCard");
                 Image cardi = ch.GetComponent<Image>();
@@ -1442,12 +1442,12 @@ public class roomCtrl : MonoBehaviour
                 }
                 // Achievements 1 to 23 sit in two columns. Entries 1 to 13 are on the left at x
                 // -310, 14 to 23 on the right at x 60. Wrapping back to 23 puts the cursor at 215
-                // - 9*33 = -83.
+                // - 9*33 = -82.
                 if (GManager.instance.selectKekka == 0)
                 {
                     GManager.instance.selectKekka = pageMax;
                     GManager.instance.CurX = 60;
-                    GManager.instance.CurY = -83;
+                    GManager.instance.CurY = -82;
                 }
                 if (GManager.instance.selectKekka == pageMax + 1)
                 {
@@ -1532,10 +1532,10 @@ public class roomCtrl : MonoBehaviour
                     {
                         if (GManager.instance.gameState == "selectLan")
                         {
-                            GManager.instance.CurY = -80f;
+                            GManager.instance.CurY = -88f;
                         }else if (GManager.instance.gameState == "selectSys2")
                         {
-                            GManager.instance.CurY = -80f;
+                            GManager.instance.CurY = -73f;
                         }
                         else
                         {
@@ -1685,10 +1685,10 @@ public class roomCtrl : MonoBehaviour
         {
             GManager.instance.map[i] = 0;
         }
-        // The same percentage as the talk screen, counted over entries 1 to 49. The message below
+        // The same percentage as the talk screen, counted over entries 1 to 50. The message below
         // lists the rewards that selectSys2 grants under the same thresholds.
         int ZuCom = 0;
-        for (int i = 1; i < 50; i++)
+        for (int i = 1; i <= 50; i++)
         {
             if (GManager.instance.zukan[i] == 1)
             {
@@ -2355,7 +2355,7 @@ public class roomCtrl : MonoBehaviour
             }
             else
             {
-                ChaSet.text += " ";
+                ChaSetL.text += " ";
                 if (GManager.instance.AchieveFlg[i] == 0)
                 {
                     ChaSetL.text += "？？？\n";
