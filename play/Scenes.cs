@@ -125,13 +125,7 @@ public partial class Host
         Wire(Script<EffectManager>("EffectManager")).gameObject.AddComponent<AudioSource>();
         Wire(Script<ResourceManager>("ResourceManager"));
         Wire(Script<LogoCtrl>("LogoCtrl"));
-        Block("logo", () => Seconds(2f), () => LoadNext());
-    }
-
-    static IEnumerator LoadNext()
-    {
-        SceneManager.LoadScene(GManager.instance.nextScene);
-        yield return null;
+        Block("logo", () => Seconds(2f), () => Load(GManager.instance.nextScene));
     }
 
     GameObject SaveData()
@@ -170,11 +164,85 @@ public partial class Host
         Talk(Numbered("album", 1, 23), room);
     }
 
+    /// <summary>BattleCtrl on the canvas cursor, with its damage texts; the field maps run their menus with it.</summary>
+    GameObject BattleCursor(GameObject canvas)
+    {
+        var battle = Script<BattleCtrl>("cursor");
+        Set(battle, "canvas", canvas);
+        var damage = Object("DamageObj");
+        damage.AddComponent<TextMesh>();
+        damage.AddComponent<DamageTxtCtrl>();
+        damage.SetActive(false);
+        Set(battle, "DamageObj", damage);
+        var damage2 = Object("DamageObj2");
+        Wire(damage2.AddComponent<DamageTxtC2>());
+        damage2.SetActive(false);
+        Set(battle, "DamageObj2", damage2);
+        return Wire(battle).gameObject;
+    }
+
     void Field()
     {
+        var canvas = SaveData();
+        var hero = Object("hero");
+        hero.AddComponent<Rigidbody>();
+        hero.AddComponent<AudioSource>();
+        var pc = hero.AddComponent<PCtrl>();
+        var spot = Object("spot");
+        spot.tag = "wall";
+        var doors = new[] { 1, 2, 10 }.Select(n => Wire(Script<DoorCtrl>(n == 10 ? "gate" : "door" + n))).ToArray();
+        Set(doors[0], "iconNo", 1);
+        Set(doors[1], "iconNo", 2);
+        Set(doors[2], "iconNo", 10);
+        Script<FlatCtrl>("fall");
+        Script<SpriteSortByY>("tree");
+        GameObject Hidden(string name) { var o = Object(name); o.SetActive(false); return o; }
+        Set(pc, "icons", new[] { spot, doors[0].gameObject, doors[1].gameObject });
+        Set(pc, "hasis", new[] { Hidden("bridge1"), Hidden("bridge2") });
+        Set(pc, "hasiNo", new[] { Object("gap") });
+        Wire(pc);
+        var ctrl = BattleCursor(canvas);
+
+        Block("box", Dialogue, () => Call(hero, "pAnim"), () => Call(ctrl, "talkmenuEnd"));
+        Block("item", Dialogue, () => Call(ctrl, "Itemhyo"), () => Call(hero, "pAnim"), () => Call(ctrl, "talkmenuEnd"));
+        var talks = Enumerable.Range(1, 4).SelectMany(p => Numbered("kaiwa" + p + "-", 1, 12).Prepend("kaiwa" + p));
+        Talk(talks.Concat(new[] { "item2-2", "setumei", "save" }), ctrl, "talkmenuEnd");
+        Talk("item2", ctrl, "rerik");
     }
 
     void Battle()
     {
+        var canvas = SaveData();
+        Wire(Script<BGctrl>("BG"));
+        var ctrl = BattleCursor(canvas);
+        Func<IEnumerator> Do(string method) => () => Call(ctrl, method);
+        IEnumerator Place() { if (GManager.instance.Tint is >= 1 and <= 4) yield return Call(ctrl, "place" + GManager.instance.Tint); }
+        IEnumerator End()
+        {
+            yield return Call(ctrl, "meroGal");
+            if (chart.GetIntegerVariable("temochi") > 0) { yield return Call(ctrl, "rensen"); yield break; }
+            if (SceneManager.GetActiveScene().name.StartsWith("Boss")) yield return Call(ctrl, "meroGal2");
+            yield return Call(ctrl, "cameraD");
+        }
+        IEnumerator Spin() { yield return Call(ctrl, "casino2"); yield return Seconds(4f); yield return Call(ctrl, "hantei"); }
+
+        Talk("battle", ctrl, "cameraU");
+        Talk("boss", ctrl, "cutin", "cutin2", "cameraU");
+        Block("boss2", Dialogue, Place, Do("cutin"), Do("cutin2"), Do("cameraU"));
+        Block("battleEndL", Dialogue, Do("LevelUp"), End);
+        Block("battleEnd", Dialogue, End);
+        Block("battleLose", Dialogue, Do("cameraD2"), () => Load("Loading"));
+        Talk(new[] { "hos", "hosEV1", "hosEV2", "shop", "shopEV1", "shopEV2" }, ctrl, "shop", "talkEnd");
+        Talk(Numbered("rest", 1, 3).Concat(new[] { "message", "shop2", "hos2", "casinoEnd" }), ctrl, "talkEnd");
+        Talk(new[] { "wakare", "wakare2" }, ctrl, "galwakare");
+        Talk("irekae", ctrl, "talkEnd2");
+        Block("casino", Dialogue, Do("casino"), Spin);
+        Block("casino3", Dialogue, Spin);
+    }
+
+    static IEnumerator Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        yield return null;
     }
 }
