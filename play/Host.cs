@@ -133,6 +133,8 @@ public partial class Host
             $"save {g.save}, player {g.player}, partner {g.partner}, placeNo {g.placeNo}, stage {g.stage}, money {g.money}, hasi {g.hasi}, " +
             $"mapName \"{g.mapName}\", map [{string.Join(",", g.map)}], Tint {g.Tint}, keyOk {g.keyOk}, selectKekka {g.selectKekka}");
         Say("state: Item [" + string.Join(",", g.Item) + "]");
+        var hero = Engine.Objects.FirstOrDefault(o => o.GetComponents<PCtrl>().Length > 0);
+        if (hero != null) Say($"state: hero at {hero.transform.position}, clip {hero.GetComponent<Animator>().state}");
         for (int r = 0; r < g.party.GetLength(0); r++)
             if (g.party[r, 0] != 0)
                 Say($"state: party {r}: " + string.Join(",", Enumerable.Range(0, g.party.GetLength(1)).Select(c => g.party[r, c])));

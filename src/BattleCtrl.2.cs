@@ -323,6 +323,7 @@ public partial class BattleCtrl : MonoBehaviour {
                             selectMember = GManager.instance.selectKekka;
                             TextMeshProUGUI textCom		= ResourceManager.instance.member[1].transform.Find("memsetuT").GetComponent<TextMeshProUGUI> ();
                             textCom.text = "";
+                            max = 0;
                             // 一人づつのステータスをテキストに追記
                             for ( int n=0 ; n <= 5 ; n++ ){
                                 if ( GManager.instance.party[n,0]==0 ){ 
@@ -335,8 +336,6 @@ public partial class BattleCtrl : MonoBehaviour {
                                     } else { 
                                         textCom.text += GManager.instance.galName[GManager.instance.Language,GManager.instance.party[n,0]]+" Lv."+GManager.instance.party[n,1]+"\n"; 
                                     }
-                                    // max is only ever incremented here and never reset in this
-                                    // method, so it keeps growing across repeated redraws.
                                     max++;
                                 }
                             }

@@ -380,24 +380,26 @@ public partial class BattleCtrl : MonoBehaviour
             }
 
 
-            // Displayed B, W and H are base galData values plus the column 11 bonus. An enhanced
-            // gal (column 6 nonzero) gets a further +3, +2 and +3. For example, base B 10 with
-            // bonus 1 shows 14 when enhanced. These are the same increments the enhance preview
-            // under key 13 shows.
+            // Displayed B, W and H are base galData values plus the column 11 bonus times the
+            // medal factor z, as in the redraws. An enhanced gal (column 6 nonzero) gets a further
+            // +3, +2 and +3. For example, base B 10 with bonus 1 and z 1 shows 14 when enhanced.
+            // These are the same increments the enhance preview under key 13 shows.
+            int z = GManager.instance.Item[11] + 1;
+            if (z == 3) { z = 4; }
             if (GManager.instance.party[GManager.instance.selectKekka, 6] == 0)
             {
-                static5.text = static5.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + GManager.instance.party[GManager.instance.selectKekka, 11])
-                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + GManager.instance.party[GManager.instance.selectKekka, 11])
-                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + GManager.instance.party[GManager.instance.selectKekka, 11])
+                static5.text = static5.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
+                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
+                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
                   + "\n\n" + tokuT + "："
                   + GManager.instance.Tokusei[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]] + "\n" +
                   GManager.instance.TokuseiS[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]];//ステータス
             }
             else
             {
-                static5.text = static5.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11])
-                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + 2 + GManager.instance.party[GManager.instance.selectKekka, 11])
-                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11])
+                static5.text = static5.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
+                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + 2 + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
+                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
                  + "\n\n" + tokuT + "：" +
                  GManager.instance.Tokusei[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]] + "\n" +
                   GManager.instance.TokuseiS[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]];

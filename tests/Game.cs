@@ -42,3 +42,23 @@ public class Game
         return Run(cmds.ToArray());
     }
 }
+
+public static class GameExtensions
+{
+    /// <summary>A new game in English placed on a field map with the partner's gal, as a saved run
+    /// would be; the start-of-map talk is closed.</summary>
+    public static Game OnMap(this Game game, string map = "Forest-2L1", int stage = 1, int player = 0, int partner = 0, int placeNo = 1)
+    {
+        game.NewGame(1);
+        game.Run("submit", "wait 1");
+        var g = Game.G;
+        (g.player, g.partner, g.placeNo, g.stage, g.mapName, g.gameKidou, g.isWalk) = (player, partner, placeNo, stage, map, 2, true);
+        int id = new[] { 5, 7, 50 }[partner];
+        g.party[0, 0] = id; g.party[0, 1] = 1; g.party[0, 2] = g.party[0, 3] = g.galData[id, 0]; g.party[0, 5] = 2;
+        for (int c = 7; c <= 10; c++) g.party[0, c] = g.galData[id, c];
+        g.gameState = "talk"; // keeps the room's menu from resetting the run before the map loads
+        UnityEngine.SceneManagement.SceneManager.LoadScene(map);
+        game.Run("wait 1", "submit", "wait 1");
+        return game;
+    }
+}
