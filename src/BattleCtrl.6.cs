@@ -66,10 +66,10 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		TextMeshProUGUI tt=Bstatus.transform.Find("BstatusT").GetComponent<TextMeshProUGUI>();
 		// Evolution adds +3/+2/+3 to the three shown stats, the same as the enemy card above.
 		if(sinka==0){
-			tt.text=(GManager.instance.galData[galID,1]+((GManager.instance.party[GManager.instance.selectKekka,11])*hosei))+"\n"+(GManager.instance.galData[galID,2]+((GManager.instance.party[GManager.instance.selectKekka,11])*hosei))+"\n"+(GManager.instance.galData[galID,3]+((GManager.instance.party[GManager.instance.selectKekka,11])*hosei));
+			tt.text=(GManager.instance.galData[galID,1]+((GManager.instance.party[selectMember,11])*hosei))+"\n"+(GManager.instance.galData[galID,2]+((GManager.instance.party[selectMember,11])*hosei))+"\n"+(GManager.instance.galData[galID,3]+((GManager.instance.party[selectMember,11])*hosei));
 		}
 		else{
-			tt.text=(GManager.instance.galData[galID,1]+3+((GManager.instance.party[GManager.instance.selectKekka,11])*hosei))+"\n"+(GManager.instance.galData[galID,2]+2+((GManager.instance.party[GManager.instance.selectKekka,11])*hosei))+"\n"+(GManager.instance.galData[galID,3]+3+((GManager.instance.party[GManager.instance.selectKekka,11])*hosei));
+			tt.text=(GManager.instance.galData[galID,1]+3+((GManager.instance.party[selectMember,11])*hosei))+"\n"+(GManager.instance.galData[galID,2]+2+((GManager.instance.party[selectMember,11])*hosei))+"\n"+(GManager.instance.galData[galID,3]+3+((GManager.instance.party[selectMember,11])*hosei));
 		}
 		this.Bstatus.GetComponent<RectTransform>().DOAnchorPosX(-570f,0.5f);
 		// The ability panels are kept in ResourceManager.tokusei slots 1 (player) and 2 (enemy).
@@ -173,7 +173,7 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 			}
 			else{
 				// Abilities 24 and 33 give +10 accuracy, capped at 100, to card type 9 only.
-				if((GManager.instance.galData[useID,4]==24||GManager.instance.galData[useID,4]==33)){
+				if((GManager.instance.galData[galID,4]==24||GManager.instance.galData[galID,4]==33)){
 					if(GManager.instance.wazaData[waza[i-1],3]==9){
 						a+=10;
 						if(a>100){
@@ -400,9 +400,9 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 					btlChaAnim.Play(anime);
 				}
 				else if(izyo[4]<=0){
-					// gp is spent only for a real move. selectKekka 99 and useWaza 100 or 200
-					// attack without paying.
-					if(GManager.instance.selectKekka!=99&&useWaza!=200&&useWaza!=100){
+					// gp is spent only for a real move. selectKekka 99 (a pass) attacks without
+					// paying.
+					if(GManager.instance.selectKekka!=99){
 						SeManager.seManager.PlaySE(SEType.zun1);
 						anime="gal"+galID+"-2";
 						btlChaAnim.Play(anime);
@@ -429,7 +429,7 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 					btlEneAnim.Play(anime);
 				}
 				else if(Eizyo[4]<=0){
-					if(useWaza!=200&&useWaza!=100){
+					{
 						SeManager.seManager.PlaySE(SEType.zun2);
 						anime="gal"+EgalID+"-2";
 						btlEneAnim.Play(anime);

@@ -315,7 +315,7 @@ public partial class BattleCtrl : MonoBehaviour
                         }
                     }
                     //フィールド１
-                    busyu = GManager.instance.galData[useID, 2] + izyo[6] + barir;
+                    busyu = GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]) + barir;
                     //**********************attackCALC　攻撃処理***********************
                     if ((sinka == 0 && hyo == 1) || (Esinka == 0 && hyo == 0))
                     {
@@ -1183,12 +1183,12 @@ public partial class BattleCtrl : MonoBehaviour
                             // terrain or ability modifiers apply to these hits.
                             if (sinka == 0)
                             {
-                                busyu = (GManager.instance.galData[useID, 2] + izyo[6]);
+                                busyu = (GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                             }
                             else
                             {
-                                busyu = (GManager.instance.galData[useID, 2] + 2 + izyo[6]);
+                                busyu = (GManager.instance.galData[aiteID, 2] + 2 + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                             }
                             // The halving comes before the clamp here, the same order as the main
@@ -1228,12 +1228,12 @@ public partial class BattleCtrl : MonoBehaviour
                     {
                         if (sinka == 0)
                         {
-                            busyu = (GManager.instance.galData[useID, 2] + izyo[6]);
+                            busyu = (GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                         }
                         else
                         {
-                            busyu = (GManager.instance.galData[useID, 2] + 2 + izyo[6]);
+                            busyu = (GManager.instance.galData[aiteID, 2] + 2 + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                         }
                         // In this fallback the clamp runs before the halving. With the integer
@@ -1255,7 +1255,6 @@ public partial class BattleCtrl : MonoBehaviour
                         {
                             damage = 1;
                         }
-                        desEfe(hyo);
                     }
 
                     // Move 12's name line was shown earlier, so the count follows straight on. The
@@ -1410,11 +1409,10 @@ public partial class BattleCtrl : MonoBehaviour
                 //リーサルウェポン
                 if (useWaza == 76)
                 {
-                    // Move 76. The paralysis-only branch runs whenever the defender ability is 0
-                    // or 9 or the defender's column 11 is not 3. Only the remaining cases reach
-                    // the branch for abilities 1, 12 and 21, which sets B-1 without paralysis, and
-                    // the combined branch.
-                    if (usetokusei == 0 || usetokusei == 9 || GManager.instance.galData[aiteID, 11] != 3)
+                    // Move 76. The paralysis-only branch runs when the defender ability is 0 or 9
+                    // (no stat drops). Abilities 1, 12 and 21, or a defender column 11 of 3
+                    // (paralysis immunity), get B-1 without paralysis; the rest get both.
+                    if (usetokusei == 0 || usetokusei == 9)
                     {
                         switch (GManager.instance.Language)
                         {
@@ -1443,7 +1441,7 @@ public partial class BattleCtrl : MonoBehaviour
 
                         }
                     }
-                    else if (usetokusei == 1 || usetokusei == 12 || usetokusei == 21)
+                    else if (usetokusei == 1 || usetokusei == 12 || usetokusei == 21 || GManager.instance.galData[aiteID, 11] == 3)
                     {
                         henka = "B-1";
                         if (hyo == 0)
@@ -1647,7 +1645,7 @@ public partial class BattleCtrl : MonoBehaviour
                 {
                     // Move 78 follows the same branch order as move 76, with poison +2 in place of
                     // paralysis +1 and column 11 value 4 as the test.
-                    if (usetokusei == 0 || usetokusei == 9 || GManager.instance.galData[aiteID, 11] != 4)
+                    if (usetokusei == 0 || usetokusei == 9)
                     {
                         switch (GManager.instance.Language)
                         {
@@ -1676,7 +1674,7 @@ public partial class BattleCtrl : MonoBehaviour
 
                         }
                     }
-                    else if (usetokusei == 1 || usetokusei == 12 || usetokusei == 21)
+                    else if (usetokusei == 1 || usetokusei == 12 || usetokusei == 21 || GManager.instance.galData[aiteID, 11] == 4)
                     {
                         henka = "B-1";
                         if (hyo == 0)
@@ -1969,8 +1967,8 @@ public partial class BattleCtrl : MonoBehaviour
                 if (hyo == 0 && rand == 0)
                 {
                     // When hyo is 0, the ailment lands in Eizyo. The check therefore reads the
-                    // enemy-side ID from galData, at galID.
-                    if (GManager.instance.galData[galID, 4] != 1 && GManager.instance.galData[galID, 4] != 12 && GManager.instance.galData[galID, 4] != 21)
+                    // enemy-side ID from galData, at EgalID.
+                    if (GManager.instance.galData[EgalID, 4] != 1 && GManager.instance.galData[EgalID, 4] != 12 && GManager.instance.galData[EgalID, 4] != 21)
                     {
                         //状態異常付きアビリティ
                         //パウダー
@@ -2002,7 +2000,7 @@ public partial class BattleCtrl : MonoBehaviour
                 }
                 else if (hyo == 1 && rand == 0)
                 {
-                    if (GManager.instance.galData[EgalID, 4] != 1 && GManager.instance.galData[EgalID, 4] != 12 && GManager.instance.galData[EgalID, 4] != 21)
+                    if (GManager.instance.galData[galID, 4] != 1 && GManager.instance.galData[galID, 4] != 12 && GManager.instance.galData[galID, 4] != 21)
                     {
                         //状態異常付きアビリティ
                         if (usetokusei == 15)
@@ -2070,7 +2068,7 @@ public partial class BattleCtrl : MonoBehaviour
         else
         {
             //技が動作不能になった時の為log
-            if (GManager.instance.selectKekka == 99)
+            if (hyo == 1 && GManager.instance.selectKekka == 99)
             {
                 switch (GManager.instance.Language)
                 {

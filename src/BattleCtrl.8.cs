@@ -156,9 +156,10 @@ public partial class BattleCtrl : MonoBehaviour
     /// </summary>
     void desEfe(int hyo)
     {
-        // Only move IDs 1 to 99 look up type matchups; any other value is reset to 0 so the
-        // wazaData lookups below use row 0.
-        if(useWaza > 0 && useWaza < 100)
+        // Only hits of move IDs 1 to 99 look up type matchups; any other value is reset to 0 so
+        // the wazaData lookups below use row 0. Poison ticks and confusion self-hits take no type
+        // factor.
+        if(useWaza > 0 && useWaza < 100 && dokuEchk == 0)
         {
             //プレイヤー側のダメージ
             if (hyo == 0)
@@ -174,6 +175,7 @@ public partial class BattleCtrl : MonoBehaviour
         }
         else
         {
+            if (dokuEchk == 1 || useWaza == 200) { bairitu = 1f; }
             useWaza = 0;
         }
 
@@ -388,6 +390,7 @@ public partial class BattleCtrl : MonoBehaviour
                 // Opponents whose galData column 4 is 26 or 29 pay 5, 10 or 15 per level depending
                 // on Item[9]; every other opponent pays 3 per level. For example, a level 10
                 // opponent pays 50, 100, 150 or 30.
+                int moneyBefore = GManager.instance.money;
                 if (GManager.instance.galData[EgalID, 4] == 26 || GManager.instance.galData[EgalID, 4] == 29)
                 {
                     if (GManager.instance.Item[9] == 1)
@@ -410,10 +413,9 @@ public partial class BattleCtrl : MonoBehaviour
                 }
 
                 Result.SetActive(true);
-                // The result panel always shows EgalLv * 3 as the money line, whatever amount was
-                // actually added above.
-                ResultTCom.text = "1" + "\n" + EgalLv*3 + "\n\n\n";
-                slExp.value = GManager.instance.party[0, 4];
+                // The result panel's money line shows the amount actually added above.
+                ResultTCom.text = "1" + "\n" + (GManager.instance.money - moneyBefore) + "\n\n\n";
+                slExp.value = GManager.instance.party[selectMember, 4];
 
                 // The panel turns to 90° edge-on and back, so it looks like a card flip.
                 DOTween.Sequence()
