@@ -232,7 +232,10 @@ public partial class Host
         Block("battleEndL", Dialogue, Do("LevelUp"), End);
         Block("battleEnd", Dialogue, End);
         Block("battleLose", Dialogue, Do("cameraD2"), () => Load("Loading"));
-        Talk(new[] { "hos", "hosEV1", "hosEV2", "shop", "shopEV1", "shopEV2" }, ctrl, "shop", "talkEnd");
+        Talk(new[] { "hosEV1", "hosEV2", "shopEV1", "shopEV2" }, ctrl, "shop", "talkEnd");
+        // hos and shop come with the menu's gameState already set and the keys free, so no
+        // dialogue waits for a Submit that the menu would take too.
+        Block(new[] { "hos", "shop" }, Do("shop"), Do("talkEnd"));
         Talk(Numbered("rest", 1, 3).Concat(new[] { "message", "shop2", "hos2", "casinoEnd" }), ctrl, "talkEnd");
         Talk(new[] { "wakare", "wakare2" }, ctrl, "galwakare");
         Talk("irekae", ctrl, "talkEnd2");

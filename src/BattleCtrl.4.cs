@@ -470,7 +470,7 @@ public partial class BattleCtrl : MonoBehaviour
                                 // Move ids are drawn from 1 to 93, inclusive.
                                 rnd = Random.Range(1, 94);
                             }
-                            while (wazaTaihi[i] != 0);
+                            while (System.Array.IndexOf(wazaTaihi, rnd) >= 0);
 
                             wazaTaihi[i] = rnd;
                         }

@@ -651,7 +651,9 @@ public partial class BattleCtrl : MonoBehaviour
         }
         else if (GManager.instance.gameState == "casino")
         {
-            if (money == 10 || money == 30 || money == 50)
+            // The spin-again stops (base payout 10, 30 or 50) are told by their wheel angle, since
+            // casino2 has already scaled money by the charm.
+            if (targetAngle == 270f || targetAngle == 30f || targetAngle == 150f)
             {
                 playerAnim.Play("rabi");
                 rumes = Instantiate(ResourceManager.instance.chara["rureto3"]);
