@@ -429,12 +429,10 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 					btlEneAnim.Play(anime);
 				}
 				else if(Eizyo[4]<=0){
-					{
-						SeManager.seManager.PlaySE(SEType.zun2);
-						anime="gal"+EgalID+"-2";
-						btlEneAnim.Play(anime);
-						UnityEngine.Object.Instantiate(FxRing,new UnityEngine.Vector3(3.5f,3f,-4.5f),transform.rotation);
-					}
+					SeManager.seManager.PlaySE(SEType.zun2);
+					anime="gal"+EgalID+"-2";
+					btlEneAnim.Play(anime);
+					UnityEngine.Object.Instantiate(FxRing,new UnityEngine.Vector3(3.5f,3f,-4.5f),transform.rotation);
 				}
 				break;
 		}

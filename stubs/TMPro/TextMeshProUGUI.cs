@@ -6,7 +6,5 @@ namespace TMPro
     public class TextMeshProUGUI : Behaviour
     {
         public string text = "";
-        public Color color = Color.white;
-        public void SetText(string value) => text = value;
     }
 }

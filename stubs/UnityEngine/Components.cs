@@ -13,12 +13,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
         /// <summary>Raised for every sound started, with true for a one-shot (the host prints it).</summary>
         public static event Action<AudioSource, AudioClip, bool> Played;
-        public void Play() { isPlaying = true; Played?.Invoke(this, clip, false); }
-        public void Stop() => isPlaying = false;
+        public void Play() => Played?.Invoke(this, clip, false);
+        public void Stop() { }
         public void PlayOneShot(AudioClip c) => Played?.Invoke(this, c, true);
     }
 
@@ -66,7 +64,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public int sortingOrder;
-        public Color color = Color.white;
     }
 
     public class Rigidbody : Component
@@ -78,12 +75,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        /// <summary>How often the particles were started.</summary>
         public int playCount { get; private set; }
         public EmissionModule emission => new EmissionModule(this);
         internal bool emissionEnabled = true;
-        public void Play() { isPlaying = true; playCount++; }
-        public void Stop() => isPlaying = false;
+        public void Play() => playCount++;
 
         public struct EmissionModule
         {

@@ -20,8 +20,6 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 right => new Vector3(1, 0, 0);
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => MathF.Sqrt(sqrMagnitude);
         public Vector3 normalized { get { var v = this; v.Normalize(); return v; } }
@@ -36,7 +34,6 @@ namespace UnityEngine
         public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
@@ -46,7 +43,6 @@ namespace UnityEngine
         public Vector3 eulerAngles;
         public static Quaternion identity => new Quaternion();
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
-        public static Quaternion Euler(Vector3 e) => new Quaternion { eulerAngles = e };
     }
 
     public struct Color
@@ -54,11 +50,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color Lerp(Color x, Color y, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-        }
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
@@ -72,19 +63,11 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int Min(int a, int b) => Math.Min(a, b);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static int Max(int a, int b) => Math.Max(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
-        public static int Abs(int a) => Math.Abs(a);
         public static float Abs(float a) => Math.Abs(a);
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
-        public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         /// <summary>Rounds half to even, as Unity does.</summary>
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     }
 
     public static class Random
@@ -99,7 +82,5 @@ namespace UnityEngine
 
         /// <summary>Float range: both bounds included.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-
-        public static float value => (float)rng.NextDouble();
     }
 }

@@ -76,7 +76,6 @@ namespace UnityEngine
         public bool placeholder;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool register)
         {
@@ -244,8 +243,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
 
         /// <summary>World position: the parents' positions added up (rotation and scale are not applied).</summary>
         public Vector3 position

@@ -17,7 +17,6 @@ namespace UnityEngine
         /// <summary>Inside FixedUpdate this is the fixed step, as in Unity.</summary>
         public static float deltaTime => Engine.inFixedUpdate ? fixedDeltaTime : Engine.FrameTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => Engine.time;
     }
 
     public enum KeyCode { None, UpArrow, DownArrow, RightArrow, LeftArrow }
@@ -55,8 +54,7 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; private set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
 
     public static class QualitySettings

@@ -4,8 +4,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
-        public float fillAmount = 1f;
     }
 
     public class Slider : Behaviour
