@@ -89,15 +89,18 @@ public partial class Host
         }
     }
 
-    /// <summary>Runs the frames of this many seconds, then logs the texts that changed and the errors.</summary>
+    /// <summary>Runs the frames of this many seconds, logging the texts that change, then the errors.</summary>
     public void Wait(float seconds)
     {
         int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
-        for (int f = 0; f < frames && !Ended; f++) Engine.Frame();
-        foreach (var go in Engine.Objects.ToList())
+        for (int f = 0; f < frames && !Ended; f++)
         {
-            foreach (var t in go.GetComponents<TextMeshProUGUI>()) Text(t, go.name, t.text);
-            foreach (var t in go.GetComponents<TextMesh>()) Text(t, go.name, t.text);
+            Engine.Frame();
+            foreach (var go in Engine.Objects.ToList())
+            {
+                foreach (var t in go.GetComponents<TextMeshProUGUI>()) Text(t, go.name, t.text);
+                foreach (var t in go.GetComponents<TextMesh>()) Text(t, go.name, t.text);
+            }
         }
         foreach (var k in texts.Keys.Where(k => ((UnityEngine.Object)k) == null).ToList()) texts.Remove(k);
         if (Engine.ErrorCount != errors) Say($"errors: {Engine.ErrorCount - errors} (see standard error)");

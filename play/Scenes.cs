@@ -169,14 +169,15 @@ public partial class Host
     {
         var battle = Script<BattleCtrl>("cursor");
         Set(battle, "canvas", canvas);
-        var damage = Object("DamageObj");
+        // The damage texts are prefabs: assets outside the scene, whose copies run their scripts.
+        var damage = Resources.Load<GameObject>("DamageObj");
         damage.AddComponent<TextMesh>();
         damage.AddComponent<DamageTxtCtrl>();
-        damage.SetActive(false);
         Set(battle, "DamageObj", damage);
-        var damage2 = Object("DamageObj2");
-        Wire(damage2.AddComponent<DamageTxtC2>());
-        damage2.SetActive(false);
+        var damage2 = Resources.Load<GameObject>("DamageObj2");
+        var number = Resources.Load<GameObject>("TextCom");
+        number.transform.SetParent(damage2.transform, false);
+        Set(damage2.AddComponent<DamageTxtC2>(), "TextCom", number.AddComponent<TMPro.TextMeshProUGUI>());
         Set(battle, "DamageObj2", damage2);
         return Wire(battle).gameObject;
     }

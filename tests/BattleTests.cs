@@ -163,6 +163,32 @@ public class BattleTests
     }
 
     [Fact]
+    public void DamageTextsRisePauseStackFadeAndGo()
+    {
+        var game = InBattle();
+        Invoke("ViewDamage", "first");
+        game.Run("wait 0.5");
+        var first = Engine.Objects.Last(o => o.name == "DamageObj(Clone)");
+        float y = first.transform.localPosition.y;
+        Assert.InRange(y, 3.2f, 3.6f);
+        Invoke("ViewDamage", "second");
+        game.Run("wait 0.05");
+        Assert.Equal(y + 0.4f, first.transform.localPosition.y, 3);
+        game.Run("wait 0.4");
+        Assert.InRange(first.GetComponent<TextMesh>().color.a, 0.01f, 0.99f);
+        game.Run("wait 0.3");
+        Assert.True(first == null);
+
+        Rig();
+        Drain("galDamage", 1);
+        var number = Engine.Objects.Last(o => o.name == "DamageObj2(Clone)");
+        game.Run("wait 0.3");
+        Assert.InRange(number.transform.localScale.x, 1.4f, 1.5f);
+        game.Run("wait 1");
+        Assert.True(number == null);
+    }
+
+    [Fact]
     public void TheElementChartDoublesAndHalvesAlongItsLoop()
     {
         InBattle();
