@@ -112,8 +112,8 @@ public partial class Host
 
     void Talk(string message, GameObject ctrl, params string[] methods) => Talk(new[] { message }, ctrl, methods);
 
-    static IEnumerable<string> Numbered(string prefix, int from, int to, string suffix = "") =>
-        Enumerable.Range(from, to - from + 1).Select(i => prefix + i + suffix);
+    static IEnumerable<string> Numbered(string prefix, int from, int to) =>
+        Enumerable.Range(from, to - from + 1).Select(i => prefix + i);
 
     // ---- the scenes
 

@@ -32,7 +32,7 @@ public class BattleTests
             else if (stack.Peek().Current is IEnumerator inner) stack.Push(inner);
     }
     /// <summary>Moves the card cursor to a move that the current GP pays for.</summary>
-    static void Affordable(Game game)
+    public static void Affordable(Game game)
     {
         while (Game.G.wazaData[Get<int[]>("waza")[Game.G.selectKekka], 1] > Get<int>("gp")) game.Run("right");
     }

@@ -26,7 +26,7 @@ public class ServiceTests
             {
                 Put("Ehp", 1);
                 Put("galhp", 99); Put("galhpMax", 99);
-                while (Game.G.wazaData[Get<int[]>("waza")[Game.G.selectKekka], 1] > Get<int>("gp")) game.Run("right");
+                Affordable(game);
             }
             game.Run("submit", "wait 6");
         }

@@ -49,6 +49,7 @@ namespace UnityEngine
             var srcGo = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<object, object>();
             var clone = srcGo.CloneTree(map);
+            foreach (var c in map.Values.OfType<Component>().ToList()) GameObject.Remap(c, map);
             clone.name = srcGo.name + "(Clone)";
             if (parent != null) clone.transform.SetParent(parent);
             clone.Register();
@@ -182,13 +183,11 @@ namespace UnityEngine
             }
             foreach (var child in transform.children)
                 child.gameObject.CloneTree(map).transform.SetParent(tr, false);
-            if (ReferenceEquals(map.Keys.First(), this))
-                foreach (var c in map.Values.OfType<Component>().ToList()) Remap(c, map);
             return copy;
         }
 
         /// <summary>References inside the copied tree point at the copies, as Unity remaps them.</summary>
-        static void Remap(Component c, Dictionary<object, object> map)
+        internal static void Remap(Component c, Dictionary<object, object> map)
         {
             for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
