@@ -380,8 +380,10 @@ public partial class BattleCtrl : MonoBehaviour {
                         if ( GManager.instance.selectKekka == 0 ){
                             SeManager.seManager.PlaySE(SEType.enter);
                             // SaveStart is sent by name with SendMessage, so renaming that method
-                            // breaks saving with no compile error.
+                            // breaks saving with no compile error. The hero stays on this map, so the
+                            // save flag is cleared again for PCtrl to roll the next map's doors.
                             saveData.SendMessage("SaveStart");
+                            GManager.instance.save = 0;
                             GManager.instance.keyOk = 1;
                             flowchart.SendFungusMessage("save");
                             return;

@@ -88,6 +88,7 @@ public partial class BattleCtrl : MonoBehaviour
                 else if (GManager.instance.gameState == "" && menu != 31)
                 {
                     GManager.instance.gameState = "walk";
+                    GManager.instance.isWalk = true;
                     curAnim.Play("empty");
                 }
                 else if(GManager.instance.gameState != "shop" && GManager.instance.gameState != "hos")

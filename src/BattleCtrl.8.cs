@@ -225,9 +225,9 @@ public partial class BattleCtrl : MonoBehaviour
         {
             //ダメージ受けて落とし終了
             galhp -= damage;
-            // If the opponent is already at 0 HP, the player is held at 1, so a hit landing after
-            // the opponent falls (such as poison) cannot knock out both sides.
-            if(Ehp == 0)
+            // If the opponent is already at 0 HP, the player is kept at 1 or more, so a hit landing
+            // after the opponent falls (such as poison) cannot knock out both sides.
+            if(Ehp == 0 && galhp < 1)
             {
                 galhp = 1;
             }
@@ -261,9 +261,9 @@ public partial class BattleCtrl : MonoBehaviour
         else
         {
             Ehp -= damage;
-            // Mirror of the player-side rule: with the player already at 0, the opponent is held
-            // at 1 so only one side is knocked out.
-            if (galhp == 0)
+            // Mirror of the player-side rule: with the player already at 0, the opponent is kept
+            // at 1 or more so only one side is knocked out.
+            if (galhp == 0 && Ehp < 1)
             {
                 Ehp = 1;
             }
@@ -390,7 +390,7 @@ public partial class BattleCtrl : MonoBehaviour
                 // Opponents whose galData column 4 is 26 or 29 pay 5, 10 or 15 per level depending
                 // on Item[9]; every other opponent pays 3 per level. For example, a level 10
                 // opponent pays 50, 100, 150 or 30.
-                int moneyBefore = GManager.instance.money;
+                moneyBefore = GManager.instance.money;
                 if (GManager.instance.galData[EgalID, 4] == 26 || GManager.instance.galData[EgalID, 4] == 29)
                 {
                     if (GManager.instance.Item[9] == 1)

@@ -47,9 +47,9 @@ public partial class BattleCtrl : MonoBehaviour
             .AppendCallback(() =>
             {
                 // This callback runs at the 90-degree midpoint, where the card is edge-on, so the
-                // text swap is not seen. The label shows EgalLv, the enemy's level, not the new
-                // galLv.
-                ResultTCom.text = 1 + "\n" + EgalLv + "\n" + "\n" + "Level UP!!";
+                // text swap is not seen. The label shows the money that the win paid, as the
+                // result card does.
+                ResultTCom.text = 1 + "\n" + (GManager.instance.money - moneyBefore) + "\n" + "\n" + "Level UP!!";
             })
             .Append(Result.transform.DORotate(new Vector3(0, 0, 0), 0.25f)
             .SetEase(Ease.InOutQuad));

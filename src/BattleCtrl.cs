@@ -135,6 +135,8 @@ public partial class BattleCtrl : MonoBehaviour
     /// <summary> お金 </summary>
     private int money;
     private int rest;
+    // The money held before a win pays, for the result and level-up cards.
+    private int moneyBefore;
 
     // 変数
     private int galID;

@@ -330,7 +330,7 @@ public class Title : MonoBehaviour
             {
                 if (GManager.instance.mapName.Contains("L1") || GManager.instance.mapName.Contains("L2") || GManager.instance.mapName.Contains("L3") || GManager.instance.mapName.Contains("L4"))
                 {
-                    if (GManager.instance.mapName.Contains(GManager.instance.Lan))
+                    if (GManager.instance.mapName == "Room" + GManager.instance.Lan)
                     {
 
                     }

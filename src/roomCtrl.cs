@@ -157,7 +157,6 @@ public class roomCtrl : MonoBehaviour
         SoundManager.soundManager.PlayBgm(BGMType.tomoe);
 
         //データをセット
-        moneyTCom.text = GManager.instance.money.ToString();
         dateTCom.text = GManager.instance.placeName[GManager.instance.Language, GManager.instance.placeNo];
         hintTCom.text = GManager.instance.hint[GManager.instance.Language, GManager.instance.selectKekka];
     }
@@ -241,6 +240,8 @@ public class roomCtrl : MonoBehaviour
                 {
                     GManager.instance.Item[j] = 0;
                 }
+                // The room shows the money it holds once the run is reset.
+                moneyTCom.text = GManager.instance.money.ToString();
             }
         }
         else
@@ -931,6 +932,9 @@ public class roomCtrl : MonoBehaviour
                 else if (GManager.instance.gameState == "selectSys2")
                 {
                     SeManager.seManager.PlaySE(SEType.enter);
+                    // The departure sets item 6 to 3 outright once the bonus window closes, as the
+                    // room's run reset clears the items while the window is open.
+                    GManager.instance.Item[6] = 3;
                     // Counts the same range as syuppatu, so the bonus granted matches the message
                     // shown in the bonus window.
                     int z = 0;
@@ -1674,8 +1678,6 @@ public class roomCtrl : MonoBehaviour
     void syuppatu()
     {
         GManager.instance.keyOk = 0;
-        // The departure sets item 6 to 3 outright, whatever was held before.
-        GManager.instance.Item[6] = 3;
 
         cardUImage.sprite = ResourceManager.instance.cardSprites["empty"];
         cardImage.sprite = ResourceManager.instance.cardSprites["empty"];

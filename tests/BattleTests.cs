@@ -122,7 +122,8 @@ public class BattleTests
         Assert.Equal("1\n" + lv * 5 + "\n\n\n", Text("ResultTCom"));
         Assert.Equal(2f, GameObject.Find("slExp").GetComponent<UnityEngine.UI.Slider>().value);
         Assert.Contains("fungus: battleEndL", game.Host.Log);
-        game.Run("submit", "wait 3");
+        var log = game.Run("submit", "wait 3");
+        Assert.Contains("text ResultTCom: 1 / " + lv * 5 + " /  / Level UP!!", log);
         Assert.Equal((2, g.galData[5, 0] + 3), (g.party[0, 1], g.party[0, 3]));
         Assert.Equal("Forest-2L1", game.Scene);
         Assert.Equal((2, 1), (g.hasi, g.LovePar[0, 0]));
@@ -251,7 +252,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void PoisonTicksTakeNoTypeFactor()
+    public void PoisonTicksTakeNoTypeFactorAndAfterTheEnemyFallsStopAtOne()
     {
         InBattle();
         Rig();
@@ -261,6 +262,12 @@ public class BattleTests
         Game.G.wazaData[1, 0] = 1;
         Drain("poisonDam");
         Assert.Equal(35, Get<int>("galhp"));
+        Put("Ehp", 0);
+        Drain("poisonDam");
+        Assert.Equal(30, Get<int>("galhp"));
+        Put("galhp", 3);
+        Drain("poisonDam");
+        Assert.Equal(1, Get<int>("galhp"));
     }
 
     [Fact]

@@ -166,12 +166,21 @@ public class FieldTests
         Assert.Equal(9, ES3.Load("party", new int[6, 12])[0, 0]);
         game.Run("submit", "wait 1");
         Assert.Equal("walk", Game.G.gameState);
+        Game.G.stage = 3;
+        game.Run("touch door1");
+        Assert.Equal((4, 6), (Game.G.stage, Game.G.map[1]));
     }
 
     [Fact]
-    public void SystemMenuGivesUpToTheRoom()
+    public void SystemMenuHelpReturnsToWalkingAndGivesUpToTheRoom()
     {
         var game = new Game().OnMap();
+        var log = game.Run("fire3", "down", "down", "down", "submit", "down", "submit");
+        Assert.Contains("fungus: setumei", log);
+        game.Run("submit", "cancel");
+        Game.G.map[0] = 2;
+        game.Run("touch spot", "submit", "submit", "wait 1");
+        Assert.Equal("walk", Game.G.gameState);
         game.Run("fire3", "down", "down", "down", "submit");
         Assert.Equal("selectSys", Game.G.gameState);
         game.Run("submit");

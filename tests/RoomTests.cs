@@ -29,6 +29,7 @@ public class RoomTests
         game.Run("submit", "wait 1");
         Assert.Equal((1, ""), (Game.G.story, Game.G.gameState));
         Assert.Equal(1, ES3.Load("story", 0));
+        Assert.Equal("100", Text("moneyTCom"));
 
         Game.G.stage = 6; Game.G.money = 5; Game.G.placeNo = 1; Game.G.Item[3] = 2; Game.G.party[0, 0] = 5;
         Game.G.nextScene = "Room";
@@ -68,7 +69,7 @@ public class RoomTests
         Assert.Equal("selectSys2", Game.G.gameState);
         game.Run("submit", "wait 2");
         Assert.StartsWith("Forest-", game.Scene);
-        Assert.Equal((1, 500, 1), (Game.G.placeNo, Game.G.money, Game.G.Item[0]));
+        Assert.Equal((1, 500, 1, 4), (Game.G.placeNo, Game.G.money, Game.G.Item[0], Game.G.Item[6]));
         Assert.Equal((7, 1, Game.G.galData[7, 0], Game.G.galData[7, 7]), (Game.G.party[0, 0], Game.G.party[0, 1], Game.G.party[0, 3], Game.G.party[0, 7]));
         Assert.NotEqual(Game.G.map[1], Game.G.map[2]);
     }

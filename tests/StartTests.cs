@@ -71,6 +71,13 @@ public class StartTests
         Assert.Contains("text winText: PLACE : Forest / PLAYER : Pokemi / Partner : Elona Lv.7 /  / 【OK】", log);
         game.Run("submit", "wait 2");
         Assert.Equal("Forest-2L1", game.Scene);
+
+        // A game saved in the room after switching it to Japanese loads the Japanese room.
+        Game.G.Language = 0; Game.G.Lan = ""; Game.G.mapName = "RoomL1"; Game.G.placeNo = 0;
+        UnityEngine.GameObject.Find("saveData").SendMessage("SaveStart");
+        game = new Game(keepSave: true);
+        game.Run("wait 3", "down", "submit", "submit", "wait 2");
+        Assert.Equal("Room", game.Scene);
     }
 
     [Fact]
