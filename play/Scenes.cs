@@ -80,7 +80,12 @@ public partial class Host
 
     // ---- Fungus blocks: a dialogue closed by one Submit, then the calls, each on a later frame.
 
-    static IEnumerator Dialogue() => Flowchart.WaitForSubmit();
+    /// <summary>A dialogue: shows the `message` variable as it opens, then waits for one Submit.</summary>
+    IEnumerator Dialogue()
+    {
+        Say("say: " + Flat(chart.GetStringVariable("message")));
+        return Flowchart.WaitForSubmit();
+    }
 
     static IEnumerator Call(GameObject target, string method)
     {
@@ -185,6 +190,8 @@ public partial class Host
     void Field()
     {
         var canvas = SaveData();
+        // BattleCtrl starts before PCtrl: its Start raises gameKidou to 3, which PCtrl.Start reads.
+        var ctrl = BattleCursor(canvas);
         var hero = Object("hero");
         hero.AddComponent<Rigidbody>();
         hero.AddComponent<AudioSource>();
@@ -202,10 +209,9 @@ public partial class Host
         Set(pc, "hasis", new[] { Hidden("bridge1"), Hidden("bridge2") });
         Set(pc, "hasiNo", new[] { Object("gap") });
         Wire(pc);
-        var ctrl = BattleCursor(canvas);
 
         Block("box", Dialogue, () => Call(hero, "pAnim"), () => Call(ctrl, "talkmenuEnd"));
-        Block("item", Dialogue, () => Call(ctrl, "Itemhyo"), () => Call(hero, "pAnim"), () => Call(ctrl, "talkmenuEnd"));
+        Block("item", () => Call(ctrl, "Itemhyo"), Dialogue, () => Call(hero, "pAnim"), () => Call(ctrl, "talkmenuEnd"));
         var talks = Enumerable.Range(1, 4).SelectMany(p => Numbered("kaiwa" + p + "-", 1, 12).Prepend("kaiwa" + p));
         Talk(talks.Concat(new[] { "item2-2", "setumei", "save" }), ctrl, "talkmenuEnd");
         Talk("item2", ctrl, "rerik");
@@ -218,19 +224,21 @@ public partial class Host
         var ctrl = BattleCursor(canvas);
         Func<IEnumerator> Do(string method) => () => Call(ctrl, method);
         IEnumerator Place() { if (GManager.instance.Tint is >= 1 and <= 4) yield return Call(ctrl, "place" + GManager.instance.Tint); }
+        // Each method that writes a dialogue's message runs before that dialogue opens.
         IEnumerator End()
         {
             yield return Call(ctrl, "meroGal");
+            if (chart.GetIntegerVariable("Fint") == 1) yield return Dialogue();
             if (chart.GetIntegerVariable("temochi") > 0) { yield return Call(ctrl, "rensen"); yield break; }
-            if (SceneManager.GetActiveScene().name.StartsWith("Boss")) yield return Call(ctrl, "meroGal2");
+            if (SceneManager.GetActiveScene().name.StartsWith("Boss")) { yield return Call(ctrl, "meroGal2"); yield return Dialogue(); }
             yield return Call(ctrl, "cameraD");
         }
         IEnumerator Spin() { yield return Call(ctrl, "casino2"); yield return Seconds(4f); yield return Call(ctrl, "hantei"); }
 
         Talk("battle", ctrl, "cameraU");
-        Talk("boss", ctrl, "cutin", "cutin2", "cameraU");
-        Block("boss2", Dialogue, Place, Do("cutin"), Do("cutin2"), Do("cameraU"));
-        Block("battleEndL", Dialogue, Do("LevelUp"), End);
+        Block("boss", Do("cutin"), Dialogue, Do("cutin2"), Do("cameraU"));
+        Block("boss2", Place, Do("cutin"), Dialogue, Do("cutin2"), Do("cameraU"));
+        Block("battleEndL", Dialogue, Do("LevelUp"), Dialogue, End);
         Block("battleEnd", Dialogue, End);
         Block("battleLose", Dialogue, Do("cameraD2"), () => Load("Loading"));
         Talk(new[] { "hosEV1", "hosEV2", "shopEV1", "shopEV2" }, ctrl, "shop", "talkEnd");

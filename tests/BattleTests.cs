@@ -122,8 +122,10 @@ public class BattleTests
         Assert.Equal("1\n" + lv * 5 + "\n\n\n", Text("ResultTCom"));
         Assert.Equal(2f, GameObject.Find("slExp").GetComponent<UnityEngine.UI.Slider>().value);
         Assert.Contains("fungus: battleEndL", game.Host.Log);
-        var log = game.Run("submit", "wait 3");
+        var log = game.Run("submit", "wait 1");
         Assert.Contains("text ResultTCom: 1 / " + lv * 5 + " /  / Level UP!!", log);
+        Assert.Contains("say: " + g.galName[1, 5] + " leveled up! HP +3!", log);
+        game.Run("submit", "wait 3");
         Assert.Equal((2, g.galData[5, 0] + 3), (g.party[0, 1], g.party[0, 3]));
         Assert.Equal("Forest-2L1", game.Scene);
         Assert.Equal((2, 1), (g.hasi, g.LovePar[0, 0]));
@@ -144,7 +146,9 @@ public class BattleTests
         Put("Ehp", 1);
         Affordable(game);
         game.Run("submit", "wait 5");
-        log = game.Run("submit", "wait 3");
+        log = game.Run("submit", "wait 1");
+        Assert.Contains(log, l => l.StartsWith("say: ") && l.EndsWith(g.galName[1, enemy] + " became your friend."));
+        log = log.Concat(game.Run("submit", "wait 3")).ToArray();
         Assert.Contains("text Gtitle: " + g.galName[1, enemy], log);
         Assert.Equal(("Forest-2L1", enemy), (game.Scene, g.party[1, 0]));
         Assert.Equal(1, g.zukan[enemy]);

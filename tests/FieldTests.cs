@@ -15,7 +15,7 @@ public class FieldTests
         var game = new Game();
         game.NewGame(1);
         game.Run("submit", "wait 1");
-        Game.G.player = 1; Game.G.placeNo = 1; Game.G.stage = 6; Game.G.mapName = "Forest-2L1"; Game.G.gameState = "talk";
+        Game.G.player = 1; Game.G.placeNo = 1; Game.G.stage = 6; Game.G.mapName = "Forest-2L1"; Game.G.gameState = "talk"; Game.G.isWalk = true;
         Game.G.party[0, 0] = 5; Game.G.party[0, 1] = 1;
         UnityEngine.SceneManagement.SceneManager.LoadScene("Forest-2L1");
         var log = game.Run("wait 1");
@@ -123,9 +123,12 @@ public class FieldTests
 
         game = new Game().OnMap();
         Hero.transform.position = new Vector3(5, 0, 5);
+        Game.G.hasi = 2;
         log = game.Run("touch fall");
         Assert.Contains("scene: Forest-2L1", log);
         Assert.Equal((0f, 3), (Hero.transform.position.x, Game.G.gameKidou));
+        Assert.True(GameObject.Find("bridge1").activeSelf);
+        Assert.False(GameObject.Find("spot") != null);
     }
 
     [Fact]

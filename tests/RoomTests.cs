@@ -123,6 +123,8 @@ public class RoomTests
         log = game.Run("up", "up", "up", "up", "up", "up", "up", "up", "up", "submit");
         Assert.Equal(14, Game.G.selectKekka);
         Assert.Contains("fungus: album14", log);
+        log = game.Run("submit");
+        Assert.DoesNotContain("fungus: album14", log);
         game.Run("cancel", "cancel");
         Assert.Equal("", Game.G.gameState);
     }

@@ -52,8 +52,9 @@ public class ServiceTests
     {
         var game = AtSpot(3);
         Assert.Equal("BossL1", game.Scene);
-        var log = game.Run("submit", "wait 3");
-        Assert.Contains("text dateTCom: Raz's Room", log);
+        Assert.Contains("text dateTCom: Raz's Room", game.Host.Log);
+        Assert.Equal("say: Regional Manager Raz appeared!", game.Host.Log.Last());
+        game.Run("submit", "wait 3");
         Assert.Equal((5, 1, 21), (Game.G.placeNo, Game.G.Tint, Get<int>("trainerId")));
         WinRounds(game);
         Assert.Equal((1, 1, 1, 2), (Game.G.AchieveFlg[6], Game.G.boss[1], Game.G.party[0, 11], Game.G.placeNo));

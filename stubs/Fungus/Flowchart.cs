@@ -1,6 +1,7 @@
 // Stand-in for Fungus (Fungus): a Flowchart keeps its integer and string variables and starts, from
 // the next frame, the block that answers a message. The blocks are scene content: the host (play/)
-// gives each scene's flowchart its blocks. A block's dialogue waits for one Submit press.
+// gives each scene's flowchart its blocks. A block's dialogue waits for one Submit press. As in
+// Fungus, a message to a block that is still running is ignored.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ namespace Fungus
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, string> strings = new Dictionary<string, string>();
+        readonly HashSet<string> running = new HashSet<string>();
 
         /// <summary>The blocks of this flowchart by the message that starts them.</summary>
         public Dictionary<string, Func<Flowchart, IEnumerator>> blocks = new Dictionary<string, Func<Flowchart, IEnumerator>>();
@@ -21,14 +23,16 @@ namespace Fungus
 
         public void SendFungusMessage(string message)
         {
+            if (running.Contains(message)) return;
             MessageReceived?.Invoke(this, message);
-            if (blocks.TryGetValue(message, out var block)) StartCoroutine(Run(block));
+            if (blocks.TryGetValue(message, out var block)) { running.Add(message); StartCoroutine(Run(message, block)); }
         }
 
-        IEnumerator Run(Func<Flowchart, IEnumerator> block)
+        IEnumerator Run(string message, Func<Flowchart, IEnumerator> block)
         {
             yield return null;
             yield return StartCoroutine(block(this));
+            running.Remove(message);
         }
 
         /// <summary>A Say dialogue: open until one Submit press closes it.</summary>
