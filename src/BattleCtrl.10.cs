@@ -455,7 +455,8 @@ public partial class BattleCtrl : MonoBehaviour
         TtemochiNo++;
         Ttemochi--;
         flowchart.SetIntegerVariable("temochi", Ttemochi);
-        // keyOk stays 1 while the enemy is rebuilt and goes back to 0 at the end.
+        // keyOk stays 1 while the enemy is rebuilt; cardkuba(0) sets it back to 0 once the cards
+        // are in place, as at the start of a battle.
         GManager.instance.keyOk = 1;
         EgalLv = CalcEgalLv(GManager.instance.placeNo, GManager.instance.stage);
         EgalID = GManager.instance.tekiSyutu[trainerId, TtemochiNo];
@@ -504,7 +505,6 @@ public partial class BattleCtrl : MonoBehaviour
         StartCoroutine(toumes());
         StartCoroutine(cardhyo());
         StartCoroutine(cardkuba(0));
-        GManager.instance.keyOk = 0;
         GManager.instance.selectKekka = 0;
         GManager.instance.gameState = "battle";
         zyoutaiHyo(0);

@@ -22,6 +22,10 @@ public class DataTests
         Assert.Equal(Line("waza", 99), Enumerable.Range(0, 5).Select(l => g.waza[99, l]));
         Assert.Equal(Line("hint", 28), Enumerable.Range(0, 5).Select(l => g.hint[l, 28]));
 
+        // People entries 3 and 4, raised by the partners' first talks, name them as the scripts spell them.
+        Assert.StartsWith("エローナ", g.chaSetu[0, 3]);
+        for (int l = 0; l < 5; l++) Assert.Equal((g.chaSetu[l, 9], g.chaSetu[l, 10]), (g.Friend[l, 3], g.Friend[l, 4]));
+
         foreach (var table in new[] { g.galName, g.galToku, g.zukanMes, g.zukanType, g.zukanSetu })
             for (int l = 0; l < 5; l++) for (int id = 1; id <= 50; id++) Assert.False(string.IsNullOrEmpty(table[l, id]));
         for (int l = 0; l < 5; l++)

@@ -41,6 +41,13 @@ public class ServiceTests
         Assert.Contains("text DamageObj(Clone): Miniskirt Emily sent out " + Game.G.galName[1, Game.G.tekiSyutu[11, 0]] + "!", log);
         Assert.Equal((1, 11, "battle"), (Game.G.Tint, Get<int>("trainerId"), Game.G.gameState));
         int held = Get<int>("Ttemochi");
+        // The next gal's cards come in before the keys are free again, as at the battle's start.
+        Put("Ehp", 1);
+        Affordable(game);
+        game.Run("submit", "wait 6", "submit", "wait 0.5");
+        Assert.Equal((1, 1), (Get<int>("TtemochiNo"), Game.G.keyOk));
+        game.Run("wait 3");
+        Assert.Equal(0, Game.G.keyOk);
         WinRounds(game);
         Assert.Equal(held + 1, game.Host.Log.Count(l => l.StartsWith("fungus: battleEnd")));
         Assert.Contains(game.Host.Log, l => l.StartsWith("text EnameCom: " + Game.G.galName[1, Game.G.tekiSyutu[11, held]]));
@@ -100,7 +107,9 @@ public class ServiceTests
     public void TheMarketSellsDistinctStockAndMovesAndRefusesWhenShort()
     {
         var game = AtSpot(5, money: 1000);
-        game.Run("down", "submit", "wait 1");
+        Assert.Contains("text hintTCom: Rest and recover HP.", game.Host.Log);
+        Assert.Contains("text hintTCom: Buy items and moves.", game.Run("down"));
+        game.Run("submit", "wait 1");
         var stock = Get<int[]>("ItemLinup");
         for (int roll = 0; roll < 100; roll++)
         {
