@@ -275,6 +275,25 @@ public class BattleTests
     }
 
     [Fact]
+    public void NoForestGalKnocksOutAFullHpStarterWithOneHit()
+    {
+        InBattle();
+        var g = Game.G;
+        foreach (int partner in new[] { 5, 7, 50 })
+            for (int c = 0; c < 5; c++)
+                for (int slot = 7; slot <= 10; slot++)
+                    for (int roll = 0; roll < 4; roll++)
+                    {
+                        int enemy = g.tekiSyutu[1, c], move = g.galData[enemy, slot], hp = g.galData[partner, 0];
+                        Put("galID", partner); Put("EgalID", enemy); Put("selectMember", 0); Put("sinka", 0); Put("Esinka", 0);
+                        Put("izyo", new int[10]); Put("Eizyo", new int[10]); Put("Ewaza", new[] { move, move, move, move });
+                        Put("galhp", hp); Put("galhpMax", hp); Put("Ehp", 99); Put("EhpMax", 99); Put("turn", 3);
+                        Drain("galDamage", 0);
+                        Assert.True(Get<int>("galhp") > 0, $"gal {enemy}'s move {move} knocks out gal {partner}");
+                    }
+    }
+
+    [Fact]
     public void AfterAParalysedEnemyThePlayersMoveStillCostsGp()
     {
         InBattle();

@@ -78,12 +78,12 @@ public class ServiceTests
         Game.G.party[1, 0] = 9; Game.G.party[1, 1] = 2; Game.G.party[1, 2] = Game.G.party[1, 3] = 20;
         var log = game.Run("submit", "submit");
         Assert.Contains("fungus: rest1", log);
-        Assert.Equal(30, Game.G.party[0, 2]);
+        Assert.Equal(Game.G.galData[5, 0], Game.G.party[0, 2]);
         log = game.Run("submit");
         Assert.Contains("sound: Booo", log);
 
         game.Run("down", "submit", "wait 1", "submit", "submit");
-        Assert.Equal((950, 1, 36), (Game.G.money, Game.G.party[0, 6], Game.G.party[0, 3]));
+        Assert.Equal((950, 1, Game.G.galData[5, 0] + 6), (Game.G.money, Game.G.party[0, 6], Game.G.party[0, 3]));
         game.Run("submit", "wait 1", "cancel", "wait 1", "down", "down", "submit", "submit", "wait 1");
         Assert.Equal("hosWakare", Game.G.gameState);
         Assert.Contains("sound: Booo", game.Run("submit"));
