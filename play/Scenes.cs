@@ -22,12 +22,14 @@ public partial class Host
         RoomName.IsMatch(name) || MapName.IsMatch(name) || BattleName.IsMatch(name);
 
     Flowchart chart;
+    int shownMessages;
     Camera mainCamera;
 
     void Build(string name)
     {
         Engine.BeginScene();
         chart = Object("Flowchart").AddComponent<Flowchart>();
+        shownMessages = 0;
         mainCamera = Object("Main Camera").AddComponent<Camera>();
         mainCamera.tag = "MainCamera";
         if (name == "Logo") Logo();
@@ -80,10 +82,12 @@ public partial class Host
 
     // ---- Fungus blocks: a dialogue closed by one Submit, then the calls, each on a later frame.
 
-    /// <summary>A dialogue: shows the `message` variable as it opens, then waits for one Submit.</summary>
+    /// <summary>A dialogue: shows the `message` variable as it opens when the code has written it
+    /// since the last dialogue (otherwise the scene's own text, not held here), then waits for one Submit.</summary>
     IEnumerator Dialogue()
     {
-        Say("say: " + Flat(chart.GetStringVariable("message")));
+        Say("say:" + (chart.MessageWrites != shownMessages ? " " + Flat(chart.GetStringVariable("message")) : ""));
+        shownMessages = chart.MessageWrites;
         return Flowchart.WaitForSubmit();
     }
 

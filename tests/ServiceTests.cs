@@ -50,6 +50,7 @@ public class ServiceTests
         Assert.Equal(0, Game.G.keyOk);
         WinRounds(game);
         Assert.Equal(held + 1, game.Host.Log.Count(l => l.StartsWith("fungus: battleEnd")));
+        Assert.Single(game.Host.Log, l => l == "say: Miniskirt Emily appeared!");
         Assert.Contains(game.Host.Log, l => l.StartsWith("text EnameCom: " + Game.G.galName[1, Game.G.tekiSyutu[11, held]]));
         Assert.Equal((1, "Forest-2L1"), (Game.G.AchieveFlg[1], game.Scene));
     }

@@ -44,7 +44,14 @@ namespace Fungus
 
         public void SetIntegerVariable(string key, int value) => ints[key] = value;
         public int GetIntegerVariable(string key) => ints.TryGetValue(key, out var v) ? v : 0;
-        public void SetStringVariable(string key, string value) => strings[key] = value;
+        /// <summary>How often the `message` variable was written (the host shows a message once).</summary>
+        public int MessageWrites { get; private set; }
+
+        public void SetStringVariable(string key, string value)
+        {
+            strings[key] = value;
+            if (key == "message") MessageWrites++;
+        }
         public string GetStringVariable(string key) => strings.TryGetValue(key, out var v) ? v : "";
     }
 }
