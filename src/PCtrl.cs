@@ -753,6 +753,8 @@ public class PCtrl : MonoBehaviour
         Vector3 fxPos2 = icons[0].transform.position + Vector3.up * 0.5f;
 
         icons[0].SetActive(false);//お宝なし
+        // A hidden spot sends no OnTriggerExit, so the touch it set is cleared here.
+        GManager.instance.isTouch = false;
     }
 
 } //Owari

@@ -38,6 +38,7 @@ public class DataTests
         {
             Assert.True(g.galData[id, 0] > 0);
             for (int c = 7; c <= 10; c++) Assert.InRange(g.galData[id, c], 0, 99);
+            Assert.Equal(4, Enumerable.Range(7, 4).Select(c => g.galData[id, c]).Distinct().Count());
             Assert.Contains(Enumerable.Range(7, 4), c => g.wazaData[g.galData[id, c], 4] is 0 or 1 or 2);
             if (g.galData[id, 6] == 1) Assert.True(g.galData[id + 1, 0] > 0);
         }

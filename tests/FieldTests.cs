@@ -78,6 +78,8 @@ public class FieldTests
         Assert.Contains($"text moneyTCom: {100 + found * 3}", log);
         Assert.True(GameObject.Find("bridge1").activeSelf);
         Assert.False(GameObject.Find("spot") != null);
+        game.Run("submit", "wait 1");
+        Assert.Equal(100 + found * 3, Game.G.money);
 
         game = new Game().OnMap();
         Game.G.map[0] = 1;
@@ -87,6 +89,9 @@ public class FieldTests
         Assert.Contains($"fungus: item  (message: {Game.G.ItemName[1, item]})", log);
         game.Run("submit", "wait 1");
         Assert.Equal("walk", Game.G.gameState);
+        var items = Game.G.Item.ToArray();
+        game.Run("submit", "wait 1");
+        Assert.Equal(items, Game.G.Item);
 
         game = new Game().OnMap();
         Game.G.map[0] = 0;
