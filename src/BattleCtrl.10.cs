@@ -460,8 +460,8 @@ public partial class BattleCtrl : MonoBehaviour
         GManager.instance.keyOk = 1;
         EgalLv = CalcEgalLv(GManager.instance.placeNo, GManager.instance.stage);
         EgalID = GManager.instance.tekiSyutu[trainerId, TtemochiNo];
-        // Esinka is only ever set here, never cleared, so once a starred creature appears every
-        // later one in the fight also shows the star.
+        // Esinka follows each new creature, so only a starred one shows the star.
+        Esinka = 0;
         if (GManager.instance.galData[EgalID, 6] == 1)
         {
             Esinka = 1;

@@ -700,7 +700,7 @@ public partial class BattleCtrl : MonoBehaviour {
                         Menu(11);
                     // 売買
                     } else if ( menu == 2 || menu == 12) {
-                        int nedan;
+                        int nedan = 0;
                         if ( menu == 12 ){
                             // A move costs 20 times its wazaData column 1 value, for example 3
                             // gives 60.
@@ -709,7 +709,8 @@ public partial class BattleCtrl : MonoBehaviour {
                             // 技じゃなくてアイテムなら
                             if ( GManager.instance.selectKekka < 4 ){
                                 nedan = GManager.instance.ItemNedan[ ItemLinup[GManager.instance.selectKekka] ];
-                            } else {
+                            // A sold-out move slot holds -1 and has no price.
+                            } else if ( ItemLinup[ GManager.instance.selectKekka ] != -1 ) {
                                 nedan = GManager.instance.wazaData[ ItemLinup[ GManager.instance.selectKekka ] , 1 ] * 20;
                             }
                             // 売り切れ

@@ -1093,9 +1093,9 @@ public partial class BattleCtrl : MonoBehaviour
 
                             for (int i = 5; i < 8; i++)
                             {
-                                if (izyo[i] < 0)
+                                if ((hyo == 0 ? Eizyo : izyo)[i] < 0)
                                 {
-                                    izyo[i] = 0;
+                                    (hyo == 0 ? Eizyo : izyo)[i] = 0;
                                 }
 
                             }
@@ -1305,14 +1305,26 @@ public partial class BattleCtrl : MonoBehaviour
                 //じこさいせい
                 if (useWaza == 40)
                 {
-                    // Heals half of galhpMax, rounded down (91 max heals 45), capped at the
-                    // maximum. The heal is applied to galhp whichever side uses the move.
-                    int hdamage = galhpMax / 2;
-                    galhp += hdamage;
-                    //HPオーバー
-                    if (galhp > galhpMax)
+                    // Heals the user half of its maximum HP, rounded down (91 max heals 45),
+                    // capped at the maximum.
+                    int hdamage = (hyo == 0 ? EhpMax : galhpMax) / 2;
+                    if (hyo == 0)
                     {
-                        galhp = galhpMax;
+                        Ehp += hdamage;
+                        //HPオーバー
+                        if (Ehp > EhpMax)
+                        {
+                            Ehp = EhpMax;
+                        }
+                    }
+                    else
+                    {
+                        galhp += hdamage;
+                        //HPオーバー
+                        if (galhp > galhpMax)
+                        {
+                            galhp = galhpMax;
+                        }
                     }
                     switch (GManager.instance.Language)
                     {
@@ -2068,7 +2080,7 @@ public partial class BattleCtrl : MonoBehaviour
         else
         {
             //技が動作不能になった時の為log
-            if (hyo == 1 && GManager.instance.selectKekka == 99)
+            if (hyo == 1 && useWaza == -1 && GManager.instance.selectKekka == 99)
             {
                 switch (GManager.instance.Language)
                 {

@@ -299,13 +299,14 @@ public partial class BattleCtrl : MonoBehaviour
                 return;
             }
             // The same story cell is tested twice. This branch only runs in stage 5 at place 6 on
-            // the first visit, when hasi is 0, affection is above 30 and player is not 2.
+            // the first visit, when hasi is 0, affection is above 30, player is not 2 and the
+            // partner, 0 or 1, has a talk for it.
             if (GManager.instance.placeNo == 6 && GManager.instance.stage == 5 && GManager.instance.storyPar[GManager.instance.partner, 11] == 0
                                                        && GManager.instance.storyPar[GManager.instance.partner, 11] == 0)
             {
                 if (GManager.instance.hasi == 0
                      && GManager.instance.LovePar[GManager.instance.player, GManager.instance.partner] > 30
-                     && GManager.instance.player != 2)
+                     && GManager.instance.player != 2 && GManager.instance.partner != 2)
                 {
                     kaiwazyunbi();
                     if (GManager.instance.partner == 0)

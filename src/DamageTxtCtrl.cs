@@ -94,6 +94,8 @@ public class DamageTxtCtrl : MonoBehaviour
                 return;
             }
         }
+        // SetText may come right after Instantiate, before Start has looked NowText up.
+        NowText = this.gameObject.GetComponent<TextMesh>();
         if (NowText != null)
         { NowText.text = message; }
     }

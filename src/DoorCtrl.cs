@@ -87,9 +87,9 @@ public class DoorCtrl : MonoBehaviour
                 }
             }
 
-             // The first block already set every entry to 2, so with placeNo 1 and stage 6 or more
-             // both blocks fire on one touch and the second message wins with story progress at 3.
-             if(GManager.instance.storyPar[0,1]==2||GManager.instance.storyPar[1,1] ==2||GManager.instance.storyPar[0,0]==2||GManager.instance.storyPar[1,0]==2){
+             // The later talk comes on a later touch, once the first one has set every entry to 2;
+             // with placeNo 1 and stage 6 or more it takes story progress to 3.
+             else if(GManager.instance.storyPar[0,1]==2||GManager.instance.storyPar[1,1] ==2||GManager.instance.storyPar[0,0]==2||GManager.instance.storyPar[1,0]==2){
                 if(GManager.instance.placeNo == 1&&GManager.instance.stage>=6){
                     GManager.instance.gameState = "talkW"; 
                     GManager.instance.isTouch = true;

@@ -331,9 +331,9 @@ public class PCtrl : MonoBehaviour
                     if(GManager.instance.Item[9] == 1)
                     {
                         // The charm adds extra on top of the base amount added below. Example: a
-                        // roll of 20 with Item[9] = 1 adds 40 + 20 = 60 in total, and with Item[9]
-                        // = 2 it adds 80 + 20 = 100.
-                        GManager.instance.money += GManager.instance.selectKekka * 2;
+                        // roll of 20 with Item[9] = 1 adds 20 + 20 = 40 in total (double), and with
+                        // Item[9] = 2 it adds 80 + 20 = 100.
+                        GManager.instance.money += GManager.instance.selectKekka;
                     }
                     else if (GManager.instance.Item[9] == 2)
                     {
@@ -572,9 +572,8 @@ public class PCtrl : MonoBehaviour
                 }
             }
 
-            // moveDir.normalized undoes the analog scaling, so any input above the dead zone moves
-            // at full speed.
-            Vector3 targetPosition = rb.position + (moveDir.normalized * moveSpeed * Time.fixedDeltaTime);
+            // moveDir keeps the analog scaling clamped above, so light input moves slowly.
+            Vector3 targetPosition = rb.position + (moveDir * moveSpeed * Time.fixedDeltaTime);
             rb.MovePosition(targetPosition);
         }
 
@@ -641,8 +640,9 @@ public class PCtrl : MonoBehaviour
             audioSource.PlayOneShot(footstep);
         }
 
-        // This starts the particles but does not turn emission back on; StopStep turns it off on
-        // the next idle frame.
+        // Emission goes back on with the particles; StopStep turns it off on the next idle frame.
+        var emission = step.emission;
+        emission.enabled = true;
         step.Play();
     }
 

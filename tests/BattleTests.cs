@@ -87,6 +87,12 @@ public class BattleTests
         var log = game.Run("cancel", "wait 5");
         Assert.Contains("text DamageObj(Clone): " + g.galName[1, 5] + " is spacing out.", log);
         Assert.DoesNotContain(log, l => l.Contains(g.galName[1, Get<int>("EgalID")] + " is spacing out."));
+        // A confused gal that passes hits itself instead.
+        Get<int[]>("izyo")[3] = 1;
+        log = game.Run("cancel", "wait 5");
+        Assert.Contains(log, l => l.StartsWith("text DamageObj(Clone): " + g.galName[1, 5] + " attacked themself!"));
+        Assert.DoesNotContain("text DamageObj(Clone): " + g.galName[1, 5] + " is spacing out.", log);
+        Get<int[]>("izyo")[3] = 0;
 
         g.party[1, 0] = 9; g.party[1, 1] = 2; g.party[1, 2] = g.party[1, 3] = 20;
         for (int c = 7; c <= 10; c++) g.party[1, c] = g.galData[9, c];
@@ -291,6 +297,21 @@ public class BattleTests
                         Drain("galDamage", 0);
                         Assert.True(Get<int>("galhp") > 0, $"gal {enemy}'s move {move} knocks out gal {partner}");
                     }
+    }
+
+    [Fact]
+    public void ACounterAilmentLandsOnTheAttackerUnlessTheAttackersAbilityBlocksIt()
+    {
+        InBattle();
+        foreach (int enemyAbility in new[] { 1, 4 })
+        {
+            Rig();
+            Game.G.galData[5, 4] = 15;
+            Game.G.galData[9, 4] = enemyAbility;
+            Put("Ewaza", new[] { 0, 0, 0, 0 }); Put("turn", 3); Put("galhp", 99); Put("galhpMax", 99);
+            for (int i = 0; i < 30; i++) Drain("galDamage", 0);
+            Assert.Equal(enemyAbility == 1, Get<int[]>("Eizyo")[0] == 0);
+        }
     }
 
     [Fact]

@@ -36,6 +36,13 @@ public class FieldTests
         Assert.Equal(3, Game.G.map[0]);
         Assert.False(GameObject.Find("door1") != null);
         Assert.Equal("icon3", GameObject.Find("spot").GetComponent<Animator>().state);
+
+        // Stage 5 of place 6 has a first-visit talk for partners 0 and 1 only; partner 2 walks on.
+        game = new Game().OnMap(map: "CLoad-2L1", stage: 5, partner: 2, placeNo: 6);
+        (Game.G.LovePar[0, 2], Game.G.hasi, Game.G.gameState) = (31, 0, "walk");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("CLoad-2L1");
+        game.Run("wait 1");
+        Assert.Equal(("walk", 0), (Game.G.gameState, Game.G.storyPar[2, 11]));
     }
 
     static Color32 ToColor32(Color c) => new Color32((byte)Mathf.RoundToInt(c.r * 255), (byte)Mathf.RoundToInt(c.g * 255), (byte)Mathf.RoundToInt(c.b * 255), 255);
@@ -71,15 +78,15 @@ public class FieldTests
         var log = game.Run("touch spot", "submit");
         int found = Game.G.selectKekka;
         Assert.InRange(found, 10, 39);
-        Assert.Equal(100 + found * 3, Game.G.money);
+        Assert.Equal(100 + found * 2, Game.G.money);
         Assert.Contains($"fungus: box  (message: {found}Puri)", log);
         log = game.Run("submit", "wait 1");
         Assert.Equal("walk", Game.G.gameState);
-        Assert.Contains($"text moneyTCom: {100 + found * 3}", log);
+        Assert.Contains($"text moneyTCom: {100 + found * 2}", log);
         Assert.True(GameObject.Find("bridge1").activeSelf);
         Assert.False(GameObject.Find("spot") != null);
         game.Run("submit", "wait 1");
-        Assert.Equal(100 + found * 3, Game.G.money);
+        Assert.Equal(100 + found * 2, Game.G.money);
 
         game = new Game().OnMap();
         Game.G.map[0] = 1;
@@ -123,6 +130,9 @@ public class FieldTests
         Game.G.storyPar[1, 0] = 1;
         var log = game.Run("touch gate");
         Assert.Contains("fungus: kaiwa4-2", log);
+        Assert.DoesNotContain("fungus: kaiwa4-4", log);
+        Assert.Equal((2, "talkW"), (Game.G.storyPar[0, 1], Game.G.gameState));
+        log = game.Run("submit", "wait 1", "leave gate", "touch gate");
         Assert.Contains("fungus: kaiwa4-4", log);
         Assert.Equal((3, "talkW"), (Game.G.storyPar[0, 1], Game.G.gameState));
 

@@ -36,6 +36,8 @@ public class ServiceTests
     public void ATrainerSendsOutEveryGalAndTheLastWinEarnsTheAchievement()
     {
         var game = AtSpot(7);
+        Put("Esinka", 1); // as a starred first gal leaves it
+        Game.G.galData[Game.G.tekiSyutu[11, 1], 6] = 0;
         var log = game.Run("submit", "wait 3");
 
         Assert.Contains("text DamageObj(Clone): Miniskirt Emily sent out " + Game.G.galName[1, Game.G.tekiSyutu[11, 0]] + "!", log);
@@ -46,6 +48,8 @@ public class ServiceTests
         Affordable(game);
         game.Run("submit", "wait 6", "submit", "wait 0.5");
         Assert.Equal((1, 1), (Get<int>("TtemochiNo"), Game.G.keyOk));
+        // A starred gal followed by a plain one: the star goes with the first.
+        Assert.Equal((0, Game.G.galName[1, Game.G.tekiSyutu[11, 1]]), (Get<int>("Esinka"), GameObject.Find("EnameCom").GetComponent<TextMeshProUGUI>().text));
         game.Run("wait 3");
         Assert.Equal(0, Game.G.keyOk);
         WinRounds(game);
@@ -139,6 +143,9 @@ public class ServiceTests
         Game.G.money = 0;
         var log = game.Run("submit");
         Assert.Contains("text moneyTCom2: Not enough money!", log);
+        log = game.Run("right", "right", "right", "right", "submit");
+        Assert.Contains("text hintTCom: SOLD OUT", log);
+        Assert.Equal("sound: Booo", log.Last());
     }
 
     [Fact]
