@@ -37,7 +37,7 @@ public class BattleTests
         while (Game.G.wazaData[Get<int[]>("waza")[Game.G.selectKekka], 1] > Get<int>("gp")) game.Run("right");
     }
 
-    static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+    public static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
 
     [Fact]
     public void AWildBattleStartsFromTheSpotWithItsPanelsAndMusic()

@@ -49,7 +49,7 @@ public class ServiceTests
         game.Run("submit", "wait 6", "submit", "wait 0.5");
         Assert.Equal((1, 1), (Get<int>("TtemochiNo"), Game.G.keyOk));
         // A starred gal followed by a plain one: the star goes with the first.
-        Assert.Equal((0, Game.G.galName[1, Game.G.tekiSyutu[11, 1]]), (Get<int>("Esinka"), GameObject.Find("EnameCom").GetComponent<TextMeshProUGUI>().text));
+        Assert.Equal((0, Game.G.galName[1, Game.G.tekiSyutu[11, 1]]), (Get<int>("Esinka"), Text("EnameCom")));
         game.Run("wait 3");
         Assert.Equal(0, Game.G.keyOk);
         WinRounds(game);
