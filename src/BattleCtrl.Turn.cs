@@ -1,16 +1,18 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
 
-public partial class BattleCtrl : UnityEngine.MonoBehaviour {
-	private System.Collections.IEnumerator chaJump() {
+public partial class BattleCtrl : MonoBehaviour {
+	private IEnumerator chaJump() {
 		// anime 0 is the battle opening, which waits for the intro. Other values are quick
 		// re-entries.
 		if(anime==0){
-			yield return new UnityEngine.WaitForSeconds(1.5f);
+			yield return new WaitForSeconds(1.5f);
 		}
 		else{
-			yield return new UnityEngine.WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(0.1f);
 		}
 		nameCom.text=GManager.instance.galName[GManager.instance.Language,galID];
 		if(sinka!=0){
@@ -18,12 +20,12 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		}
 		LvCom.text="Lv."+galLv.ToString();
 		statusCom.text=galhp+"/"+galhpMax+"\n　"+gp+"/"+gpMax+"\n \n";
-		string n=("gal"+galID);
-		this.btlCha=UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ResourceManager.instance.gal[n],new UnityEngine.Vector3(-8f,-5f,-11f),UnityEngine.Quaternion.identity);
-		this.btlChaAnim=btlCha.GetComponent<UnityEngine.Animator>();
-		this.btlCha.transform.DORotate(new UnityEngine.Vector3(0f,180f,0f),0f);
-		this.btlCha.transform.DOJump(new UnityEngine.Vector3(-2.9f,0.3f,-5.5f),1f,1,0.5f).SetEase(Ease.Linear);
-		this.btlCha.transform.DOScale((UnityEngine.Vector3.one*0.8f),0.5f).SetEase(Ease.Linear);
+		string n="gal"+galID;
+		btlCha=Instantiate(ResourceManager.instance.gal[n],new Vector3(-8f,-5f,-11f),Quaternion.identity);
+		btlChaAnim=btlCha.GetComponent<Animator>();
+		btlCha.transform.DORotate(new Vector3(0f,180f,0f),0f);
+		btlCha.transform.DOJump(new Vector3(-2.9f,0.3f,-5.5f),1f,1,0.5f).SetEase(Ease.Linear);
+		btlCha.transform.DOScale(Vector3.one*0.8f,0.5f).SetEase(Ease.Linear);
 		// galData column 5 picks the landing sound. Any value above 1 uses zun3.
 		switch(GManager.instance.galData[galID,5]){
 			case 0:
@@ -37,11 +39,11 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 				break;
 		}
 	}
-	private System.Collections.IEnumerator toumes() {
+	private IEnumerator toumes() {
 		TextMeshProUGUI t1,t2;
 		if(anime==0){
-			this.Estatus=UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ResourceManager.instance.Bcard,canvas.transform);
-			this.Estatus.GetComponent<RectTransform>().anchoredPosition=new Vector2(655f,170f);
+			Estatus=Instantiate(ResourceManager.instance.Bcard,canvas.transform);
+			Estatus.GetComponent<RectTransform>().anchoredPosition=new Vector2(655f,170f);
 			TextMeshProUGUI t=Estatus.transform.Find("BstatusT").GetComponent<TextMeshProUGUI>();
 			// An enemy with no zukan entry shows question marks instead of stats or ability.
 			if(GManager.instance.zukan[EgalID]==0){
@@ -53,10 +55,10 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 			else{
 				t.text=(GManager.instance.galData[EgalID,1]+3)+"\n"+(GManager.instance.galData[EgalID,2]+2)+"\n"+(GManager.instance.galData[EgalID,3]+3);
 			}
-			this.Estatus.GetComponent<RectTransform>().DOAnchorPosX(570f,0.5f);
+			Estatus.GetComponent<RectTransform>().DOAnchorPosX(570f,0.5f);
 		}
-		this.Bstatus=UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ResourceManager.instance.Bcard,canvas.transform);
-		this.Bstatus.GetComponent<RectTransform>().anchoredPosition=new Vector2(-655f,130f);
+		Bstatus=Instantiate(ResourceManager.instance.Bcard,canvas.transform);
+		Bstatus.GetComponent<RectTransform>().anchoredPosition=new Vector2(-655f,130f);
 		// Item[11] levels 0, 1 and 2 give multipliers 1, 2 and 4 (3 is bumped to 4). For example,
 		// party bonus 2 at level 2 adds 8 to each stat.
 		int hosei=(GManager.instance.Item[11]+1);
@@ -71,10 +73,10 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		else{
 			tt.text=(GManager.instance.galData[galID,1]+3+((GManager.instance.party[selectMember,11])*hosei))+"\n"+(GManager.instance.galData[galID,2]+2+((GManager.instance.party[selectMember,11])*hosei))+"\n"+(GManager.instance.galData[galID,3]+3+((GManager.instance.party[selectMember,11])*hosei));
 		}
-		this.Bstatus.GetComponent<RectTransform>().DOAnchorPosX(-570f,0.5f);
+		Bstatus.GetComponent<RectTransform>().DOAnchorPosX(-570f,0.5f);
 		// The ability panels are kept in ResourceManager.tokusei slots 1 (player) and 2 (enemy).
 		// Slot 0 is the prefab they are cloned from.
-		ResourceManager.instance.tokusei[1]=UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ResourceManager.instance.tokusei[0],canvas.transform);
+		ResourceManager.instance.tokusei[1]=Instantiate(ResourceManager.instance.tokusei[0],canvas.transform);
 		ResourceManager.instance.tokusei[1].GetComponent<RectTransform>().anchoredPosition=new Vector2(-200f,400f);
 		t1=ResourceManager.instance.tokusei[1].transform.Find("tokuT").GetComponent<TextMeshProUGUI>();
 		t2=ResourceManager.instance.tokusei[1].transform.Find("tokutlT").GetComponent<TextMeshProUGUI>();
@@ -82,7 +84,7 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		t2.text=GManager.instance.Tokusei[GManager.instance.Language,GManager.instance.galData[galID,4]];
 		ResourceManager.instance.tokusei[1].GetComponent<RectTransform>().DOAnchorPosY(300f,0.5f);
 		if(anime==0){
-			ResourceManager.instance.tokusei[2]=UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ResourceManager.instance.tokusei[0],canvas.transform);
+			ResourceManager.instance.tokusei[2]=Instantiate(ResourceManager.instance.tokusei[0],canvas.transform);
 			ResourceManager.instance.tokusei[2].GetComponent<RectTransform>().anchoredPosition=new Vector2(200f,400f);
 			t1=ResourceManager.instance.tokusei[2].transform.Find("tokuT").GetComponent<TextMeshProUGUI>();
 			t2=ResourceManager.instance.tokusei[2].transform.Find("tokutlT").GetComponent<TextMeshProUGUI>();
@@ -101,19 +103,19 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		if(anime==1){
 			switch(GManager.instance.Language){
 				case 0:
-					ViewDamage(this.playerName+"は"+GManager.instance.galName[GManager.instance.Language,galID]+"を繰り出した！");
+					ViewDamage(playerName+"は"+GManager.instance.galName[GManager.instance.Language,galID]+"を繰り出した！");
 					break;
 				case 1:
-					ViewDamage(this.playerName+"sent out"+GManager.instance.galName[GManager.instance.Language,galID]+"!");
+					ViewDamage(playerName+"sent out"+GManager.instance.galName[GManager.instance.Language,galID]+"!");
 					break;
 				case 2:
-					ViewDamage(this.playerName+"派出了"+GManager.instance.galName[GManager.instance.Language,galID]+"！");
+					ViewDamage(playerName+"派出了"+GManager.instance.galName[GManager.instance.Language,galID]+"！");
 					break;
 				case 3:
-					ViewDamage(this.playerName+"派出了"+GManager.instance.galName[GManager.instance.Language,galID]+"！");
+					ViewDamage(playerName+"派出了"+GManager.instance.galName[GManager.instance.Language,galID]+"！");
 					break;
 				case 4:
-					ViewDamage(this.playerName+"는 "+GManager.instance.galName[GManager.instance.Language,galID]+"를 내보냈다!");
+					ViewDamage(playerName+"는 "+GManager.instance.galName[GManager.instance.Language,galID]+"를 내보냈다!");
 					break;
 
 
@@ -125,7 +127,7 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		yield return new WaitForSeconds(0.5f); 
 		}
 	}
-	private System.Collections.IEnumerator cardhyo() {
+	private IEnumerator cardhyo() {
 		if(anime==0){
 			yield return new WaitForSeconds(2.5f); 
 		}
@@ -135,13 +137,13 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		// cardchk stays 1 while the four cards are being built.
 		cardchk=1;
 		for(int i=1;i<=4;i++){
-			this.ObjCard[i]=UnityEngine.Object.Instantiate<UnityEngine.GameObject>(ResourceManager.instance.cardPrefab,canvas.transform);
-			this.ObjCard[i].GetComponent<RectTransform>().anchoredPosition=new Vector2(0f,-380f);
+			ObjCard[i]=Instantiate(ResourceManager.instance.cardPrefab,canvas.transform);
+			ObjCard[i].GetComponent<RectTransform>().anchoredPosition=new Vector2(0f,-380f);
 			TextMeshProUGUI t2=ObjCard[i].transform.Find("BCsetu").GetComponent<TextMeshProUGUI>();
 			TextMeshProUGUI t3=ObjCard[i].transform.Find("BCtitle").GetComponent<TextMeshProUGUI>();
 			TextMeshProUGUI t4=ObjCard[i].transform.Find("BCgp").GetComponent<TextMeshProUGUI>();
 			TextMeshProUGUI t5=ObjCard[i].transform.Find("BCacc").GetComponent<TextMeshProUGUI>();
-			UnityEngine.UI.Image image=ObjCard[i].GetComponent<UnityEngine.UI.Image>();
+			Image image=ObjCard[i].GetComponent<Image>();
 			string cardS="card"+GManager.instance.wazaData[waza[i-1],3];
 			image.sprite=ResourceManager.instance.card[cardS];
 			if(GManager.instance.zukan[EgalID]!=0){
@@ -191,11 +193,11 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 			}
 			t3.text+=GManager.instance.waza[waza[i-1],GManager.instance.Language];
 			t2.text=GManager.instance.wazaS[waza[i-1],GManager.instance.Language];
-			this.ObjCard[i].GetComponent<RectTransform>().DOAnchorPosY(-270f, 0.3f);
+			ObjCard[i].GetComponent<RectTransform>().DOAnchorPosY(-270f, 0.3f);
 		}
 		cardchk=0;
 	}
-	private System.Collections.IEnumerator cardkuba(int hyo) {
+	private IEnumerator cardkuba(int hyo) {
 		if(hyo==0){
 			if(anime==0){
 				yield return new WaitForSeconds(3f); 
@@ -207,11 +209,11 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 			// sits on the first card.
 			float x=-320f;
 			for(int i=1;i<=4;i++){
-				this.ObjCard[i].GetComponent<RectTransform>().DOAnchorPosX(x, 0.5f);
+				ObjCard[i].GetComponent<RectTransform>().DOAnchorPosX(x, 0.5f);
 				x+=220;
 			}
 			// Enemy IDs 48 and 49 get the legend BGM only in wild battles (trainerId 0).
-			if(this.EgalID==48||this.EgalID==49){
+			if(EgalID==48||EgalID==49){
 				if(trainerId==0){
 					SoundManager.soundManager.PlayBgm(BGMType.lege);
 				}
@@ -228,12 +230,12 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 			GManager.instance.keyOk=0;
 			curAnim.Play("cur2");
 			GManager.instance.CurX=-320f;
-			this.transform.DOLocalMove(new UnityEngine.Vector3(GManager.instance.CurX, -145f, 0f), 0.2f);
+			transform.DOLocalMove(new Vector3(GManager.instance.CurX, -145f, 0f), 0.2f);
 		}
 		else if(hyo==1){
 			yield return new WaitForSeconds(0.1f); 
 			for(int i=1;i<=4;i++){
-				this.ObjCard[i].GetComponent<RectTransform>().DOAnchorPosY(-480f, 0.3f);
+				ObjCard[i].GetComponent<RectTransform>().DOAnchorPosY(-480f, 0.3f);
 			}
 			// The cursor is hidden only when no menu is open.
 			if(menu==0){
@@ -270,26 +272,26 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 				btlEneAnim.Play(anim);
 			}
 			for(int i=1;i<=4;i++){
-				this.ObjCard[i].GetComponent<RectTransform>().DOAnchorPosY(-270f, 0.3f);
+				ObjCard[i].GetComponent<RectTransform>().DOAnchorPosY(-270f, 0.3f);
 			}
 			curAnim.Play("cur2");
 			GManager.instance.keyOk=0;
 		}
 	}
-	private System.Collections.IEnumerator BattleFlow() {
-		int attack;
+	private IEnumerator BattleFlow() {
+		int attacker;
 		// Ability 3 grants the first strike on turn 0 only. The player's side is checked first, so
 		// when both creatures have it the player still moves first.
-		int damage;
+		int defender;
 		if(turn == 0 && GManager.instance.galData[galID,4]==3){
 			EffectManager.effectManager.Effect(13,0);
-			attack=0;
-			damage=1;
+			attacker=0;
+			defender=1;
 		}
 		else if(turn == 0 && GManager.instance.galData[EgalID,4]==3){
 			EffectManager.effectManager.Effect(13,1);
-			attack=1;
-			damage=0;
+			attacker=1;
+			defender=0;
 		}
 		else{
 			// Turn order compares galData column 3 plus the party bonus and +3 when evolved. A tie
@@ -303,19 +305,19 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 				EnemyAttack += 3;
 			}
 			if(allyAttack >= EnemyAttack){
-				attack = 0;
-				damage = 1;
+				attacker = 0;
+				defender = 1;
 			}
 			else{
-				attack = 1;
-				damage = 0;
+				attacker = 1;
+				defender = 0;
 			}
 		}
-		// attack and damage always hold opposite sides (0 = player, 1 = enemy), so each exchange
-		// is one side hitting and the other taking it.
-		yield return StartCoroutine(galAttack(attack));
+		// attacker and defender always hold opposite sides (0 = player, 1 = enemy), so each
+		// exchange is one side hitting and the other taking it.
+		yield return StartCoroutine(galAttack(attacker));
 		statusCom.text=galhp+"/"+galhpMax+"\n　"+gp+"/"+gpMax+"\n \n";
-		yield return StartCoroutine(galDamage(damage));
+		yield return StartCoroutine(galDamage(defender));
 		statusCom.text=galhp+"/"+galhpMax+"\n　"+gp+"/"+gpMax+"\n \n";
 		// Faint is checked between the two exchanges so a downed creature never makes its second
 		// action.
@@ -328,16 +330,16 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 		else{
 			yield return StartCoroutine(battleWait(0));
 			// The roles swap so the slower side now acts.
-			if(attack == 0){
-				attack = 1;
-				damage = 0;
+			if(attacker == 0){
+				attacker = 1;
+				defender = 0;
 			}
 			else{
-				attack = 0;
-				damage = 1;
+				attacker = 0;
+				defender = 1;
 			}
-			yield return StartCoroutine(galAttack(attack));
-			yield return StartCoroutine(galDamage(damage));
+			yield return StartCoroutine(galAttack(attacker));
+			yield return StartCoroutine(galDamage(defender));
 			// Poison ticks only after both sides have acted, and before the faint check, so poison
 			// alone can end the battle.
 			yield return StartCoroutine(poisonDam());
@@ -363,7 +365,7 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 				zyoutaiHyo(1);
 				yield return StartCoroutine(cardkuba(2));
 				GManager.instance.CurX=-320f;
-				this.transform.DOLocalMove(new UnityEngine.Vector3(GManager.instance.CurX, -145f, 0f), 0.2f);
+				transform.DOLocalMove(new Vector3(GManager.instance.CurX, -145f, 0f), 0.2f);
 				GManager.instance.selectKekka=0;
 			}
 		}
@@ -372,12 +374,12 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 			talkEnd();
 		}
 	}
-	private System.Collections.IEnumerator galAttack(int hyo) {
+	private IEnumerator galAttack(int hyo) {
 		yield return new WaitForSeconds(0.5f); 
-		string anime;
+		string anim;
 		// Range with int bounds excludes the upper bound, so hiritu is 0..7 and the ability-5
 		// status lands 1 time in 8.
-		int hiritu=UnityEngine.Random.Range(0,8);
+		int hiritu=Random.Range(0,8);
 		switch(hyo){
 			case 0:
 				// Abilities 1, 12 and 21 and type 1 (column 11) make the attacker immune to the
@@ -396,17 +398,17 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 				// Statuses 0, 2 and 3 replace the attack with the -3 animation. Status 4
 				// suppresses it outright. Both skip the gp cost.
 				if(izyo[0]>0||izyo[2]>0||izyo[3]>0){
-					anime="gal"+galID+"-3";
-					btlChaAnim.Play(anime);
+					anim="gal"+galID+"-3";
+					btlChaAnim.Play(anim);
 				}
 				else if(izyo[4]<=0){
 					// gp is spent only for a real move. selectKekka 99 (a pass) attacks without
 					// paying.
 					if(GManager.instance.selectKekka!=99){
 						SeManager.seManager.PlaySE(SEType.zun1);
-						anime="gal"+galID+"-2";
-						btlChaAnim.Play(anime);
-						UnityEngine.Object.Instantiate(FxRing,new UnityEngine.Vector3(-2.9f,3f,-5.5f),transform.rotation);
+						anim="gal"+galID+"-2";
+						btlChaAnim.Play(anim);
+						Instantiate(FxRing,new Vector3(-2.9f,3f,-5.5f),transform.rotation);
 						gp-=GManager.instance.wazaData[waza[GManager.instance.selectKekka],1];
 						slGp.value=gp;
 					}
@@ -425,14 +427,14 @@ public partial class BattleCtrl : UnityEngine.MonoBehaviour {
 					}
 				}
 				if(Eizyo[0]>0||Eizyo[2]>0||Eizyo[3]>0){
-					anime="gal"+EgalID+"-3";
-					btlEneAnim.Play(anime);
+					anim="gal"+EgalID+"-3";
+					btlEneAnim.Play(anim);
 				}
 				else if(Eizyo[4]<=0){
 					SeManager.seManager.PlaySE(SEType.zun2);
-					anime="gal"+EgalID+"-2";
-					btlEneAnim.Play(anime);
-					UnityEngine.Object.Instantiate(FxRing,new UnityEngine.Vector3(3.5f,3f,-4.5f),transform.rotation);
+					anim="gal"+EgalID+"-2";
+					btlEneAnim.Play(anim);
+					Instantiate(FxRing,new Vector3(3.5f,3f,-4.5f),transform.rotation);
 				}
 				break;
 		}
