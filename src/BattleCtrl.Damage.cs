@@ -29,11 +29,11 @@ public partial class BattleCtrl : MonoBehaviour
         // -1 means no move was chosen. The final else branch relies on it, together with
         // selectKekka == 99, to show the idle message.
         useWaza = -1;
-        // bariag raises the attacker's attack value. barir raises the defender's defence value.
-        // Only one of them is non-zero on a given call, so the party bonus only ever helps the
-        // player's creature: it adds to defence when the player is hit and to attack when the
-        // player attacks.
-        int bariag = 0, barir = 0;
+        // attackBonus raises the attacker's attack value. defenceBonus raises the defender's
+        // defence value. Only one of them is non-zero on a given call, so the party bonus only
+        // ever helps the player's creature: it adds to defence when the player is hit and to
+        // attack when the player attacks.
+        int attackBonus = 0, defenceBonus = 0;
         if (hyo == 0)
         {
 
@@ -42,14 +42,14 @@ public partial class BattleCtrl : MonoBehaviour
             // Column 11 of the selected party member is a flat bonus. The checks below double it
             // when Item[11] is 1 and quadruple it when Item[11] is 2. For example, a base of 3
             // becomes 6 or 12. Any other Item[11] value leaves it unchanged.
-            barir = GManager.instance.party[selectMember, 11];
+            defenceBonus = GManager.instance.party[selectMember, 11];
             if (GManager.instance.Item[11] == 1)
             {
-                barir *= 2;
+                defenceBonus *= 2;
             }
             if (GManager.instance.Item[11] == 2)
             {
-                barir *= 4;
+                defenceBonus *= 4;
             }
             // usetokusei comes from the defender's ability column (galData[..., 4]). Here the
             // defender is the player's creature. The immunity checks further down test the
@@ -125,8 +125,8 @@ public partial class BattleCtrl : MonoBehaviour
 
                 // The integer overload of Random.Range excludes its upper bound, so every slot in
                 // Target2, from 0 to Count - 1, has an equal chance.
-                int rnmdmy = Random.Range(0, Target2.Count);
-                i = Target2[rnmdmy];
+                int pick = Random.Range(0, Target2.Count);
+                i = Target2[pick];
                 useWaza = Ewaza[i];
 
             }
@@ -136,15 +136,15 @@ public partial class BattleCtrl : MonoBehaviour
             useID = galID;
             aiteID = EgalID;
             // When the player attacks, the party bonus goes into the attacker's attack value
-            // (bariag) instead of defence. The same item multiplier is applied.
-            bariag = GManager.instance.party[selectMember, 11];
+            // (attackBonus) instead of defence. The same item multiplier is applied.
+            attackBonus = GManager.instance.party[selectMember, 11];
             if (GManager.instance.Item[11] == 1)
             {
-                bariag *= 2;
+                attackBonus *= 2;
             }
             if (GManager.instance.Item[11] == 2)
             {
-                bariag *= 4;
+                attackBonus *= 4;
             }
             // Mirrors the enemy branch. The defender is now the enemy, so its ability is read into
             // usetokusei.
@@ -259,45 +259,45 @@ public partial class BattleCtrl : MonoBehaviour
                 // not equal to 1. Status-only moves skip straight to the effect handling.
                 if (GManager.instance.wazaData[useWaza, 4] != -1 && GManager.instance.wazaData[useWaza, 11] != 1)
                 {
-                    int ndmh, hdmk, busyu, hsb;
-                    // ndmh is both the galData column of the attack stat and the selector for the
-                    // matching stage slot: column 1 uses stage 5, column 2 uses stage 6 and column
-                    // 3 uses stage 7. A move type of 0 therefore reads column 1.
-                    ndmh = GManager.instance.wazaData[useWaza, 4] + 1;
-                    // hsb is the move's power, taken from column 6.
-                    hsb = GManager.instance.wazaData[useWaza, 6];
-                    hdmk = GManager.instance.galData[useID, ndmh] + bariag;
+                    int statColumn, attackValue, defence, power;
+                    // statColumn is both the galData column of the attack stat and the selector for
+                    // the matching stage slot: column 1 uses stage 5, column 2 uses stage 6 and
+                    // column 3 uses stage 7. A move type of 0 therefore reads column 1.
+                    statColumn = GManager.instance.wazaData[useWaza, 4] + 1;
+                    // The move's power is taken from column 6.
+                    power = GManager.instance.wazaData[useWaza, 6];
+                    attackValue = GManager.instance.galData[useID, statColumn] + attackBonus;
                     //**********************attackCALC　攻撃処理***********************
                     if (hyo == 0)
                     {
                         // The stage used is the attacker's own: Eizyo while the enemy attacks,
                         // izyo while the player attacks. A stage of -1 removes one point of
                         // attack.
-                        switch (ndmh)
+                        switch (statColumn)
                         {
                             case 1:
-                                hdmk += Eizyo[5];
+                                attackValue += Eizyo[5];
                                 break;
                             case 2:
-                                hdmk += Eizyo[6];
+                                attackValue += Eizyo[6];
                                 break;
                             case 3:
-                                hdmk += Eizyo[7];
+                                attackValue += Eizyo[7];
                                 break;
                         }
                     }
                     else
                     {
-                        switch (ndmh)
+                        switch (statColumn)
                         {
                             case 1:
-                                hdmk += izyo[5];
+                                attackValue += izyo[5];
                                 break;
                             case 2:
-                                hdmk += izyo[6];
+                                attackValue += izyo[6];
                                 break;
                             case 3:
-                                hdmk += izyo[7];
+                                attackValue += izyo[7];
                                 break;
 
                         }
@@ -305,40 +305,40 @@ public partial class BattleCtrl : MonoBehaviour
                     //フィールド１
                     if ((sinka == 0 && hyo == 1) || (Esinka == 0 && hyo == 0))
                     {
-                        if (ndmh == 2)
+                        if (statColumn == 2)
                         {
-                            hdmk += 3;
+                            attackValue += 3;
                         }
                         else
                         {
-                            hdmk += 2;
+                            attackValue += 2;
                         }
                     }
                     //フィールド１
-                    busyu = GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]) + barir;
+                    defence = GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]) + defenceBonus;
                     //**********************attackCALC　攻撃処理***********************
                     if ((sinka == 0 && hyo == 1) || (Esinka == 0 && hyo == 0))
                     {
-                        busyu += 2;
+                        defence += 2;
                     }
                     // Defence counts at half, rounded down by integer division: 7 becomes 3. A
                     // negative total is clamped to 0 here. A value of 1 is kept, even though the
                     // check reads "< 1".
-                    busyu /= 2;
-                    if (busyu < 1)
+                    defence /= 2;
+                    if (defence < 1)
                     {
-                        busyu = 0;
+                        defence = 0;
                     }
 
                     // Column 5 chooses the formula. 0 is multiplicative: attack 5, power 3, halved
                     // defence 3 gives 5 × 3 − 3 = 12. Any other value is additive: 5 + 3 − 3 = 5.
                     if (GManager.instance.wazaData[useWaza, 5] == 0)
                     {
-                        damage = hdmk * hsb - busyu;
+                        damage = attackValue * power - defence;
                     }
                     else
                     {
-                        damage = hdmk + hsb - busyu;
+                        damage = attackValue + power - defence;
                     }
                     //A、使用者の特性 背水の陣 HPに依存するアビリティ
                     if (GManager.instance.galData[useID, 4] == 16)
@@ -804,38 +804,38 @@ public partial class BattleCtrl : MonoBehaviour
                     //dmgrate
                     if (usetokusei != 0 && usetokusei != 9 && GManager.instance.wazaData[useWaza, 7] >= 5)
                     {
-                        int village = GManager.instance.wazaData[useWaza, 7];
+                        int kind = GManager.instance.wazaData[useWaza, 7];
 
                         //能力低下
                         if (hyo == 0)
                         {
-                            if (village < 10)
+                            if (kind < 10)
                             {
                                 izyo[GManager.instance.wazaData[useWaza, 7]] = GManager.instance.wazaData[useWaza, 8];
                             }
                             else
                             {
-                                int ita, ueta;
-                                ita = village / 10;
-                                ueta = village % 10;
-                                izyo[ita] = GManager.instance.wazaData[useWaza, 8];
-                                izyo[ueta] = GManager.instance.wazaData[useWaza, 8];
+                                int firstSlot, secondSlot;
+                                firstSlot = kind / 10;
+                                secondSlot = kind % 10;
+                                izyo[firstSlot] = GManager.instance.wazaData[useWaza, 8];
+                                izyo[secondSlot] = GManager.instance.wazaData[useWaza, 8];
                             }
 
                         }
                         else
                         {
-                            if (village < 10)
+                            if (kind < 10)
                             {
                                 Eizyo[GManager.instance.wazaData[useWaza, 7]] = GManager.instance.wazaData[useWaza, 8];
                             }
                             else
                             {
-                                int ita, ueta;
-                                ita = village / 10;
-                                ueta = village % 10;
-                                Eizyo[ita] = GManager.instance.wazaData[useWaza, 8];
-                                Eizyo[ueta] = GManager.instance.wazaData[useWaza, 8];
+                                int firstSlot, secondSlot;
+                                firstSlot = kind / 10;
+                                secondSlot = kind % 10;
+                                Eizyo[firstSlot] = GManager.instance.wazaData[useWaza, 8];
+                                Eizyo[secondSlot] = GManager.instance.wazaData[useWaza, 8];
                             }
 
                         }
@@ -1171,9 +1171,9 @@ public partial class BattleCtrl : MonoBehaviour
                     // ends at 1, 2 or 3 and is the number shown. Each successful roll recalculates
                     // damage and calls desEfe.
                     max = 1; //どうせ最低1回当たる
-                    int ndmh = GManager.instance.wazaData[useWaza, 4] + 1;
-                    int hsb = GManager.instance.wazaData[useWaza, 6];
-                    int busyu;
+                    int statColumn = GManager.instance.wazaData[useWaza, 4] + 1;
+                    int power = GManager.instance.wazaData[useWaza, 6];
+                    int defence;
                     for (int i = 0; i < 2; i++)
                     {
                         if (Random.Range(0, 2) == 0)
@@ -1183,28 +1183,28 @@ public partial class BattleCtrl : MonoBehaviour
                             // terrain or ability modifiers apply to these hits.
                             if (sinka == 0)
                             {
-                                busyu = (GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]));
+                                defence = (GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                             }
                             else
                             {
-                                busyu = (GManager.instance.galData[aiteID, 2] + 2 + (hyo == 0 ? izyo[6] : Eizyo[6]));
+                                defence = (GManager.instance.galData[aiteID, 2] + 2 + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                             }
                             // The halving comes before the clamp here, the same order as the main
                             // damage path.
-                            busyu /= 2;
-                            if (busyu < 1)
+                            defence /= 2;
+                            if (defence < 1)
                             {
-                                busyu = 0;
+                                defence = 0;
                             }
                             if (GManager.instance.wazaData[useWaza, 5] == 0)
                             {
-                                damage = (GManager.instance.galData[useID, ndmh] + bariag) * hsb - busyu;
+                                damage = (GManager.instance.galData[useID, statColumn] + attackBonus) * power - defence;
                             }
                             else
                             {
-                                damage = GManager.instance.galData[useID, ndmh] + bariag + hsb - busyu;
+                                damage = GManager.instance.galData[useID, statColumn] + attackBonus + power - defence;
                             }
                             if (damage < 1)
                             {
@@ -1228,28 +1228,28 @@ public partial class BattleCtrl : MonoBehaviour
                     {
                         if (sinka == 0)
                         {
-                            busyu = (GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]));
+                            defence = (GManager.instance.galData[aiteID, 2] + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                         }
                         else
                         {
-                            busyu = (GManager.instance.galData[aiteID, 2] + 2 + (hyo == 0 ? izyo[6] : Eizyo[6]));
+                            defence = (GManager.instance.galData[aiteID, 2] + 2 + (hyo == 0 ? izyo[6] : Eizyo[6]));
 
                         }
                         // In this fallback the clamp runs before the halving. With the integer
                         // operations used, both orders give the same result.
-                        if (busyu < 1)
+                        if (defence < 1)
                         {
-                            busyu = 0;
+                            defence = 0;
                         }
-                        busyu /= 2;
+                        defence /= 2;
                         if (GManager.instance.wazaData[useWaza, 5] == 0)
                         {
-                            damage = (GManager.instance.galData[useID, ndmh] + bariag) * hsb - busyu;
+                            damage = (GManager.instance.galData[useID, statColumn] + attackBonus) * power - defence;
                         }
                         else
                         {
-                            damage = GManager.instance.galData[useID, ndmh] + bariag + hsb - busyu;
+                            damage = GManager.instance.galData[useID, statColumn] + attackBonus + power - defence;
                         }
                         if (damage < 1)
                         {
@@ -1975,7 +1975,7 @@ public partial class BattleCtrl : MonoBehaviour
                 // receiving it block it. This check reads the creature's own galData, not
                 // usetokusei.
                 int rand = Random.Range(0, 6);
-                //<<session3 DMG系アビリティ単発>>
+                //<<DMG系アビリティ単発>>
                 if (hyo == 0 && rand == 0)
                 {
                     // When hyo is 0, the ailment lands in Eizyo. The check therefore reads the
@@ -2038,7 +2038,7 @@ public partial class BattleCtrl : MonoBehaviour
                         }
                     }
                 }
-                //<<session3 DMG系アビリティ単発ここまで>>
+                //<<DMG系アビリティ単発ここまで>>
             }
             else
             {

@@ -185,9 +185,9 @@ public partial class BattleCtrl : MonoBehaviour
 
         if (damage != 0)
         {  
-            GameObject Capv2 = GameObject.Find("CanvasM");
+            GameObject canvasM = GameObject.Find("CanvasM");
             // ダメージオブジェクト生成
-            var dmgObj = Instantiate(DamageObj2, Capv2.transform);
+            var dmgObj = Instantiate(DamageObj2, canvasM.transform);
 
             dmgObj.GetComponent<DamageTxtC2>().SetDamage(damage);
             RectTransform rect = dmgObj.GetComponent<RectTransform>();
@@ -349,8 +349,7 @@ public partial class BattleCtrl : MonoBehaviour
 
                 string mot = "gal" + galID + "-4";
                 btlChaAnim.Play(mot);
-                int lang = GManager.instance.Language;
-                switch (lang)
+                switch (GManager.instance.Language)
                 {
                     case 0:
                         ViewDamage("\n" + GManager.instance.galName[GManager.instance.Language, galID] + "の勝ち！やったね！");
@@ -466,8 +465,7 @@ public partial class BattleCtrl : MonoBehaviour
                 {
                     SoundManager.soundManager.StopBgm();
                     SeManager.seManager.PlaySE(SEType.lose);
-                    int lang = GManager.instance.Language;
-                    switch (lang)
+                    switch (GManager.instance.Language)
                     {
                         case 0:
                             flowchart.SetStringVariable("message", "負けちゃった！\n" + playerName + "は、目の前が真っ暗になった…。");
@@ -869,8 +867,7 @@ public partial class BattleCtrl : MonoBehaviour
         {
             SeManager.seManager.PlaySE(SEType.heal);
 
-            int lang = GManager.instance.Language;
-            switch (lang)
+            switch (GManager.instance.Language)
             {
                 case 0:
                     ViewDamage(GManager.instance.galName[GManager.instance.Language, galID] + "は" + GManager.instance.ItemName[GManager.instance.Language, ItemLinup[GManager.instance.selectKekka]] + "を食べた！" + message);

@@ -17,7 +17,7 @@ public partial class BattleCtrl : MonoBehaviour
             GManager.instance.isMoving = false;
         }
         int i;
-        TextMeshProUGUI static2, static3, static4, static5, static6, static7, static8;
+        TextMeshProUGUI listText, itemIconText, nameText, detailText, wazaText, wazaGpText, pageText;
         string galcard;
         // A negative key closes the current window. A key above 30 turns encyclopedia pages. Keys
         // 1, 2, 3, 11 and 13 open the matching screens.
@@ -135,10 +135,10 @@ public partial class BattleCtrl : MonoBehaviour
                 transform.SetAsLastSibling();
             }
 
-            static2 = ResourceManager.instance.system[3].transform.Find("memsetuT").GetComponent<TextMeshProUGUI>();
-            static4 = ResourceManager.instance.system[3].transform.Find("memT").GetComponent<TextMeshProUGUI>();
-            static5 = ResourceManager.instance.system[3].transform.Find("memtlT").GetComponent<TextMeshProUGUI>();
-            static8 = ResourceManager.instance.system[3].transform.Find("pageT").GetComponent<TextMeshProUGUI>();
+            listText = ResourceManager.instance.system[3].transform.Find("memsetuT").GetComponent<TextMeshProUGUI>();
+            nameText = ResourceManager.instance.system[3].transform.Find("memT").GetComponent<TextMeshProUGUI>();
+            detailText = ResourceManager.instance.system[3].transform.Find("memtlT").GetComponent<TextMeshProUGUI>();
+            pageText = ResourceManager.instance.system[3].transform.Find("pageT").GetComponent<TextMeshProUGUI>();
             //ページの開始
             if (max == 1)
             {
@@ -163,23 +163,23 @@ public partial class BattleCtrl : MonoBehaviour
             // to gp.
             GManager.instance.selectKekka = gp;
             
-            static2.text = "";
+            listText.text = "";
 
             for (i = gp;i <= gpMax;i++)
             {
                 // Numbers below 10 get a leading zero so the list stays aligned, for example
                 // "07.". The loop starts at 1 or higher, so index 0 is never listed.
-                if (i < 10) { static2.text += "0";}
+                if (i < 10) { listText.text += "0";}
                 // zukan 0 means not yet seen, and the name is masked. The detail check below tests
                 // for exactly 1, so any other nonzero value shows the name in the list but masks
                 // the details.
                 if (GManager.instance.zukan[i] == 0)
                 {
-                    static2.text = static2.text + i + ". ？？？" + "\n";
+                    listText.text = listText.text + i + ". ？？？" + "\n";
                 }
                 else
                 {
-                    static2.text = static2.text + i + ". " + GManager.instance.galName[GManager.instance.Language, i] + "\n";
+                    listText.text = listText.text + i + ". " + GManager.instance.galName[GManager.instance.Language, i] + "\n";
                 }
             }
 
@@ -189,26 +189,26 @@ public partial class BattleCtrl : MonoBehaviour
             if (GManager.instance.zukan[GManager.instance.selectKekka] == 1)
             {
                 galcardcom.sprite = ResourceManager.instance.card[galcard];
-                static4.text = GManager.instance.galName[GManager.instance.Language, GManager.instance.selectKekka];
+                nameText.text = GManager.instance.galName[GManager.instance.Language, GManager.instance.selectKekka];
                 // Only the label before the favourite type differs by language. The rest of the
                 // text comes from the Language row of each table. An unknown Language value leaves
                 // the previous text in place.
                 switch (GManager.instance.Language)
                 {
                     case 0:
-                        static5.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n好きなタイプ：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
+                        detailText.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n好きなタイプ：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
                         break;
                     case 1:
-                        static5.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\nFavorite type：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
+                        detailText.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\nFavorite type：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
                         break;
                     case 2:
-                        static5.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n喜歡的類型：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
+                        detailText.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n喜歡的類型：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
                         break;
                     case 3:
-                        static5.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n喜欢的类型：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
+                        detailText.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n喜欢的类型：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
                         break;
                     case 4:
-                        static5.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n좋아하는 타입：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
+                        detailText.text = "<i><color=#FFA500>" + GManager.instance.zukanMes[GManager.instance.Language, GManager.instance.selectKekka] + "</i></color>\n\n좋아하는 타입：" + GManager.instance.zukanType[GManager.instance.Language, GManager.instance.selectKekka] + "\n" + GManager.instance.galToku[GManager.instance.Language, GManager.instance.selectKekka] + "。" + GManager.instance.zukanSetu[GManager.instance.Language, GManager.instance.selectKekka];
                         break;
                 }
 
@@ -217,11 +217,11 @@ public partial class BattleCtrl : MonoBehaviour
             {
                 // Unseen entries show the galcard51 sprite with blank name and masked description.
                 galcardcom.sprite = ResourceManager.instance.card["galcard51"];
-                static4.text = "";
-                static5.text = "？？？";
+                nameText.text = "";
+                detailText.text = "？？？";
             }
             // The page indicator always assumes four pages, matching the four page ranges above.
-            static8.text = max + "/4";
+            pageText.text = max + "/4";
             
             // CurY is stored as 215 to match the y the cursor is tweened to. The x of -400 is
             // tweened but not stored in CurX.
@@ -333,11 +333,11 @@ public partial class BattleCtrl : MonoBehaviour
             if (GManager.instance.party[GManager.instance.selectKekka, 6] == 1)
                 galcard += "a";
             ResourceManager.instance.member[1].transform.Find("memCard").GetComponent<Image>().sprite = ResourceManager.instance.card[galcard];
-            static2 = ResourceManager.instance.member[1].transform.Find("memsetuT").GetComponent<TextMeshProUGUI>();//説明
-            static4 = ResourceManager.instance.member[1].transform.Find("memT").GetComponent<TextMeshProUGUI>();//名前
-            static5 = ResourceManager.instance.member[1].transform.Find("memtlT").GetComponent<TextMeshProUGUI>();//指定
-            static6 = ResourceManager.instance.member[1].transform.Find("wazaT").GetComponent<TextMeshProUGUI>();
-            static7 = ResourceManager.instance.member[1].transform.Find("wazagpT").GetComponent<TextMeshProUGUI>();
+            listText = ResourceManager.instance.member[1].transform.Find("memsetuT").GetComponent<TextMeshProUGUI>();//説明
+            nameText = ResourceManager.instance.member[1].transform.Find("memT").GetComponent<TextMeshProUGUI>();//名前
+            detailText = ResourceManager.instance.member[1].transform.Find("memtlT").GetComponent<TextMeshProUGUI>();//指定
+            wazaText = ResourceManager.instance.member[1].transform.Find("wazaT").GetComponent<TextMeshProUGUI>();
+            wazaGpText = ResourceManager.instance.member[1].transform.Find("wazagpT").GetComponent<TextMeshProUGUI>();
 
             for (i = 0; i <= 5; i++)
             {
@@ -345,25 +345,25 @@ public partial class BattleCtrl : MonoBehaviour
                 // counted in max.
                 if(GManager.instance.party[i, 0] == 0)
                 {
-                    static2.text += "－－－\n";
+                    listText.text += "－－－\n";
                 }
                 else
                 {
-                    static2.text = static2.text + GManager.instance.galName[GManager.instance.Language, GManager.instance.party[i, 0]] + " Lv." + GManager.instance.party[i, 1] + "\n";
+                    listText.text = listText.text + GManager.instance.galName[GManager.instance.Language, GManager.instance.party[i, 0]] + " Lv." + GManager.instance.party[i, 1] + "\n";
                     max++;
                 }
             }
 
-            static4.text = GManager.instance.galName[GManager.instance.Language, GManager.instance.party[GManager.instance.selectKekka, 0]];
+            nameText.text = GManager.instance.galName[GManager.instance.Language, GManager.instance.party[GManager.instance.selectKekka, 0]];
             // A nonzero column 6 marks the gal with a star. A nonzero column 11 adds sprite 15
             // after the name.
             if (GManager.instance.party[GManager.instance.selectKekka, 6] != 0)
-                static4.text += "★";
+                nameText.text += "★";
             if (GManager.instance.party[GManager.instance.selectKekka, 11] != 0)
             {
-                static4.text += "<sprite=15>";
+                nameText.text += "<sprite=15>";
             }
-                static5.text = "HP：" + GManager.instance.party[GManager.instance.selectKekka, 2]
+                detailText.text = "HP：" + GManager.instance.party[GManager.instance.selectKekka, 2]
                 + "/" + GManager.instance.party[GManager.instance.selectKekka, 3] + "\nEXP：" + GManager.instance.party[GManager.instance.selectKekka, 4] + "/" + GManager.instance.party[GManager.instance.selectKekka, 5];
 
             // Languages 0, 2 and 3 share the same two-character label for trait.
@@ -382,40 +382,41 @@ public partial class BattleCtrl : MonoBehaviour
 
 
             // Displayed B, W and H are base galData values plus the column 11 bonus times the
-            // medal factor z, as in the redraws. An enhanced gal (column 6 nonzero) gets a further
-            // +3, +2 and +3. For example, base B 10 with bonus 1 and z 1 shows 14 when enhanced.
+            // medal factor hosei, as in the redraws. An enhanced gal (column 6 nonzero) gets a
+            // further +3, +2 and +3. For example, base B 10 with bonus 1 and hosei 1 shows 14 when
+            // enhanced.
             // These are the same increments the enhance preview under key 13 shows.
-            int z = GManager.instance.Item[11] + 1;
-            if (z == 3) { z = 4; }
+            int hosei = GManager.instance.Item[11] + 1;
+            if (hosei == 3) { hosei = 4; }
             if (GManager.instance.party[GManager.instance.selectKekka, 6] == 0)
             {
-                static5.text = static5.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
-                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
-                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
+                detailText.text = detailText.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + GManager.instance.party[GManager.instance.selectKekka, 11] * hosei)
+                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + GManager.instance.party[GManager.instance.selectKekka, 11] * hosei)
+                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + GManager.instance.party[GManager.instance.selectKekka, 11] * hosei)
                   + "\n\n" + tokuT + "："
                   + GManager.instance.Tokusei[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]] + "\n" +
                   GManager.instance.TokuseiS[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]];//ステータス
             }
             else
             {
-                static5.text = static5.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
-                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + 2 + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
-                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11] * z)
+                detailText.text = detailText.text + "\nB：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 1] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11] * hosei)
+                 + "　W：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 2] + 2 + GManager.instance.party[GManager.instance.selectKekka, 11] * hosei)
+                 + "　H：" + (GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 3] + 3 + GManager.instance.party[GManager.instance.selectKekka, 11] * hosei)
                  + "\n\n" + tokuT + "：" +
                  GManager.instance.Tokusei[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]] + "\n" +
                   GManager.instance.TokuseiS[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[GManager.instance.selectKekka, 0], 4]];
             }
-            static6.text = "";
-            static7.text = "";
+            wazaText.text = "";
+            wazaGpText.text = "";
             // Columns 7 to 10 hold the four move ids. wazaData column 0 selects the type icon
             // sprite, and column 1 is the cost shown in brackets.
             for (i = 7; i <= 10; i++)
             {
                 int wazaNumber = GManager.instance.party[GManager.instance.selectKekka, i];
-                string spAC = GManager.instance.wazaData[wazaNumber, 0].ToString();
+                string typeSprite = GManager.instance.wazaData[wazaNumber, 0].ToString();
                 string wazaName = GManager.instance.waza[wazaNumber, GManager.instance.Language];
-                static7.text = static7.text + "【" + GManager.instance.wazaData[wazaNumber, 1] + "】\n";
-                static6.text = static6.text + "<sprite=" + spAC + ">" + wazaName + "\n";
+                wazaGpText.text = wazaGpText.text + "【" + GManager.instance.wazaData[wazaNumber, 1] + "】\n";
+                wazaText.text = wazaText.text + "<sprite=" + typeSprite + ">" + wazaName + "\n";
             }
             curAnim.Play("cur");
             transform.DOLocalMove(new Vector3(-330, 150, 0), 0.2f);
@@ -497,8 +498,7 @@ public partial class BattleCtrl : MonoBehaviour
                     ObjItem[i] = Instantiate(ResourceManager.instance.cardPrefab, canvas.transform);
                     ObjItem[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(imageX, imageY);
                     Image card = ObjItem[i].GetComponent<Image>();
-                    string cardStr = "item";
-                    galcard = cardStr + (i + 1);
+                    galcard = "item" + (i + 1);
                     card.sprite = ResourceManager.instance.card[galcard];
 
                     var bcSetu = ObjItem[i].transform.Find("BCsetu").GetComponent<TextMeshProUGUI>();
@@ -548,8 +548,7 @@ public partial class BattleCtrl : MonoBehaviour
                         var bcAc = ObjCard[i].transform.Find("BCacc").GetComponent<TextMeshProUGUI>();
 
                         Image card = ObjCard[i].GetComponent<Image>();
-                        string cardStr = "card";
-                        galcard = cardStr + GManager.instance.wazaData[wazaTaihi[i], 3];
+                        galcard = "card" + GManager.instance.wazaData[wazaTaihi[i], 3];
                         card.sprite = ResourceManager.instance.card[galcard];
                         bcGp.text = GManager.instance.wazaData[wazaTaihi[i], 1].ToString();
                         bcAc.text = GManager.instance.wazaData[wazaTaihi[i], 2].ToString();
@@ -588,8 +587,8 @@ public partial class BattleCtrl : MonoBehaviour
                 curAnim.Play("cur2");
                 // The cursor is drawn eight children after the first Bcard clone so it sits above
                 // the whole card row. This requires such a card to exist in battle and shop.
-                GameObject BCrard = GameObject.Find("Bcard(Clone)");
-                transform.SetSiblingIndex(BCrard.transform.GetSiblingIndex() + 8);
+                GameObject bcard = GameObject.Find("Bcard(Clone)");
+                transform.SetSiblingIndex(bcard.transform.GetSiblingIndex() + 8);
                 if (GManager.instance.gameState == "shop")
                 {
                     transform.DOLocalMove(new Vector3(-320f, 240f, 0), 0.2f);
@@ -610,14 +609,14 @@ public partial class BattleCtrl : MonoBehaviour
         {
             ResourceManager.instance.system[1] = Instantiate(ResourceManager.instance.system[0], canvas.transform);
             transform.SetAsLastSibling();
-            static2 = ResourceManager.instance.system[1].transform.Find("systemT").GetComponent<TextMeshProUGUI>();
+            listText = ResourceManager.instance.system[1].transform.Find("systemT").GetComponent<TextMeshProUGUI>();
             switch (GManager.instance.Language)
             {
-                case 0: static2.text = "・セーブ\n・図鑑\n・話す\n・システム"; break;
-                case 1: static2.text = "Save\nEncyclopedia\nTalk\nSystem"; break;
-                case 2: static2.text = "：儲存\n：圖鑑\n：對話\n：系統"; break;
-                case 3: static2.text = "：保存\n：图鉴\n：对话\n：系统"; break;
-                case 4: static2.text = "：저장\n：도감\n：대화\n：시스템"; break;
+                case 0: listText.text = "・セーブ\n・図鑑\n・話す\n・システム"; break;
+                case 1: listText.text = "Save\nEncyclopedia\nTalk\nSystem"; break;
+                case 2: listText.text = "：儲存\n：圖鑑\n：對話\n：系統"; break;
+                case 3: listText.text = "：保存\n：图鉴\n：对话\n：系统"; break;
+                case 4: listText.text = "：저장\n：도감\n：대화\n：시스템"; break;
             }
             GManager.instance.selectKekka = 0;
             hintTCom.text = GManager.instance.hint[GManager.instance.Language, GManager.instance.selectKekka + 6];
@@ -626,9 +625,9 @@ public partial class BattleCtrl : MonoBehaviour
             GManager.instance.CurY = 130f;
             menu = 3;
 
-            static3 = ResourceManager.instance.system[1].transform.Find("systemT2").GetComponent<TextMeshProUGUI>();//システム
+            itemIconText = ResourceManager.instance.system[1].transform.Find("systemT2").GetComponent<TextMeshProUGUI>();//システム
 
-            static3.text = "";
+            itemIconText.text = "";
             i = 0;//走査用
 
             // Items 8 to 16 are shown as icons. i counts only indices that exist in Item, so
@@ -640,11 +639,11 @@ public partial class BattleCtrl : MonoBehaviour
                 {
                     if (GManager.instance.Item[j] == 1)
                     {
-                        static3.text += ("<sprite=" + i + ">");
+                        itemIconText.text += ("<sprite=" + i + ">");
                     }
                     else if (GManager.instance.Item[j] == 2)
                     {
-                        static3.text += ("<sprite=" + i + "><sprite=" + i + ">");
+                        itemIconText.text += ("<sprite=" + i + "><sprite=" + i + ">");
                     }
                     i++;
                 }
@@ -682,8 +681,7 @@ public partial class BattleCtrl : MonoBehaviour
                 Image card = ObjCard[i].GetComponent<Image>();
                 if (i == 0)
                 {
-                    string cardStr = "card";
-                    galcard = cardStr + GManager.instance.wazaData[ItemLinup[selectItem],3];
+                    galcard = "card" + GManager.instance.wazaData[ItemLinup[selectItem],3];
                     card.sprite = ResourceManager.instance.card[galcard];
                     bcGp.text = GManager.instance.wazaData[ItemLinup[selectItem], 1].ToString();
                     bcAc.text = GManager.instance.wazaData[ItemLinup[selectItem], 2].ToString();
@@ -692,8 +690,7 @@ public partial class BattleCtrl : MonoBehaviour
                 }
                 else
                 {
-                    string cardStr = "card";
-                    galcard = cardStr + GManager.instance.wazaData[GManager.instance.party[selectMember, i + 6], 3];
+                    galcard = "card" + GManager.instance.wazaData[GManager.instance.party[selectMember, i + 6], 3];
                     card.sprite = ResourceManager.instance.card[galcard];
                     bcGp.text = GManager.instance.wazaData[GManager.instance.party[selectMember, i + 6], 1].ToString();
                     bcAc.text = GManager.instance.wazaData[GManager.instance.party[selectMember, i + 6], 2].ToString();
@@ -735,9 +732,9 @@ public partial class BattleCtrl : MonoBehaviour
             }
             hintWaku.SetActive(true);
             Image galcardcom = ResourceManager.instance.member[1].transform.Find("memCard").GetComponent<Image>();//ギャルのカード
-            static8 = ResourceManager.instance.member[1].transform.Find("pageT").GetComponent<TextMeshProUGUI>();
-            static4 = ResourceManager.instance.member[1].transform.Find("memT").GetComponent<TextMeshProUGUI>();
-            static5 = ResourceManager.instance.member[1].transform.Find("memtlT").GetComponent<TextMeshProUGUI>();
+            pageText = ResourceManager.instance.member[1].transform.Find("pageT").GetComponent<TextMeshProUGUI>();
+            nameText = ResourceManager.instance.member[1].transform.Find("memT").GetComponent<TextMeshProUGUI>();
+            detailText = ResourceManager.instance.member[1].transform.Find("memtlT").GetComponent<TextMeshProUGUI>();
 
             // If no member has been chosen, the preview falls back to the first party slot.
             if (selectMember == -1) { selectMember = 0; }
@@ -747,11 +744,11 @@ public partial class BattleCtrl : MonoBehaviour
             if(GManager.instance.galData[GManager.instance.party[selectMember, 0],6] == 2)
             {
                 GManager.instance.selectKekka = 0;
-                static8.text = "1/1";
+                pageText.text = "1/1";
             }
             else
             {
-                static8.text = (GManager.instance.selectKekka + 1) + "/2";
+                pageText.text = (GManager.instance.selectKekka + 1) + "/2";
             }
 
         // The previous page's move cards are destroyed before the new ones are created in slots 0
@@ -782,8 +779,8 @@ public partial class BattleCtrl : MonoBehaviour
                 galcard = "galcard" + GManager.instance.party[selectMember, 0];
                 galcard += "a";
                 galcardcom.sprite = ResourceManager.instance.card[galcard];
-                static4.text = GManager.instance.galName[GManager.instance.Language, GManager.instance.party[selectMember, 0]];
-                static5.text = "HP：" + GManager.instance.galData[galID, 0]
+                nameText.text = GManager.instance.galName[GManager.instance.Language, GManager.instance.party[selectMember, 0]];
+                detailText.text = "HP：" + GManager.instance.galData[galID, 0]
                         + " → " + (GManager.instance.galData[galID, 0] + 5) + "\nB：" + GManager.instance.galData[GManager.instance.party[selectMember, 0], 1] + " → " + (GManager.instance.galData[GManager.instance.party[selectMember, 0], 1] + 3)
                         + "\nW：" + GManager.instance.galData[GManager.instance.party[selectMember, 0], 2] + " → " + (GManager.instance.galData[GManager.instance.party[selectMember, 0], 2] + 2) + "\nH：" + GManager.instance.galData[GManager.instance.party[selectMember, 0], 3] + " → " + (GManager.instance.galData[GManager.instance.party[selectMember, 0], 3] + 3) + "\n" + tokuT + "："
                         + GManager.instance.Tokusei[GManager.instance.Language, GManager.instance.galData[GManager.instance.party[selectMember, 0], 4]] + "\n" +
@@ -826,8 +823,8 @@ public partial class BattleCtrl : MonoBehaviour
                 galID = GManager.instance.party[selectMember, 0] + 1;
                 galcard = "galcard" + galID;
                 galcardcom.sprite = ResourceManager.instance.card[galcard];
-                static4.text = GManager.instance.galName[GManager.instance.Language, galID];
-                static5.text = "HP：" + GManager.instance.galData[galID - 1, 0]
+                nameText.text = GManager.instance.galName[GManager.instance.Language, galID];
+                detailText.text = "HP：" + GManager.instance.galData[galID - 1, 0]
                         + " → " + (GManager.instance.galData[galID, 0]) + "\nB：" + GManager.instance.galData[GManager.instance.party[selectMember, 0], 1] + " → " + (GManager.instance.galData[galID, 1])
                         + "\nW：" + GManager.instance.galData[GManager.instance.party[selectMember, 0], 2] + " → " + (GManager.instance.galData[galID, 2]) + "\nH：" + GManager.instance.galData[GManager.instance.party[selectMember, 0], 3] + " → " + (GManager.instance.galData[galID, 3]) + "\n" + tokuT + "："
                         + GManager.instance.Tokusei[GManager.instance.Language, GManager.instance.galData[galID, 4]] + "\n" +

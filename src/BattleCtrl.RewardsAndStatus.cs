@@ -1,13 +1,9 @@
 using DG.Tweening;
 using Fungus;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using System.Xml.Serialization;
-using System.Linq;
 
 public partial class BattleCtrl : MonoBehaviour
 {
@@ -41,7 +37,7 @@ public partial class BattleCtrl : MonoBehaviour
         // ドットウィン設定　0.25秒でY軸を90度回転  Append 実行中アニメーションの後に待機中のアニメーションを挿入しsequenceに追加。
         // SetEase イージングの設定　ドットウィンの始めと終わりはゆっくり
         // AppendCallbackでリザルトコメントを表示の後Y軸を0度回転。AppendCallbackでリザルトコメントを表示を挿入。
-        DG.Tweening.Sequence sequence = DOTween.Sequence()
+        DOTween.Sequence()
             .Append(Result.transform.DORotate(new Vector3(0, 90, 0), 0.25f)
             .SetEase(Ease.InOutQuad))
             .AppendCallback(() =>
@@ -138,7 +134,7 @@ public partial class BattleCtrl : MonoBehaviour
             // ドットウィンのシーケンスを作成 0.25秒でY軸を90度回転 Append 実行中アニメーションの後に待機中のアニメーションを挿入しsequenceに追加。
             // SetEase イージングの設定　ドットウィンの始めと終わりはゆっくり
             // Y軸90度後にガルコマのタイトル文字を表示し。ガルコマの画像表示
-            DG.Tweening.Sequence sequence = DOTween.Sequence()
+            DOTween.Sequence()
                 .Append(ObjCard[7].transform.DORotate(new Vector3(0, 90, 0), 0.25f)
                 .SetEase(Ease.InOutQuad))
                 .AppendCallback(() =>
@@ -426,46 +422,46 @@ public partial class BattleCtrl : MonoBehaviour
         }
 
         //能力表示
-        var Boya = Estatus.transform.Find("BstatusT").GetComponent<TextMeshProUGUI>();
+        var statusText = Estatus.transform.Find("BstatusT").GetComponent<TextMeshProUGUI>();
         // An enemy not yet recorded in the index shows question marks. The color still shows
         // whether each modifier is negative (blue) or positive (red).
         if (GManager.instance.zukan[EgalID] == 0)   //初対面
         {
             if (Eizyo[5] == 0)      //うまのり状態異常があれば
             {
-                Boya.text = "？\n";
+                statusText.text = "？\n";
             }
             else if (Eizyo[5] < 0)
             {
-                Boya.text = "<color=#0000FF80>？</color>\n";     
+                statusText.text = "<color=#0000FF80>？</color>\n";     
             }
             else
             {
-                Boya.text = "<color=#FF000080>？</color>\n";
+                statusText.text = "<color=#FF000080>？</color>\n";
             }
             if (Eizyo[6] == 0)      //うまのり状態異常があれば
             {
-                Boya.text += "？\n";
+                statusText.text += "？\n";
             }
             else if (Eizyo[6] < 0)
             {
-                Boya.text += "<color=#0000FF80>？</color>\n";
+                statusText.text += "<color=#0000FF80>？</color>\n";
             }
             else
             {
-                Boya.text += "<color=#FF000080>？</color>\n";
+                statusText.text += "<color=#FF000080>？</color>\n";
             }
             if (Eizyo[7] == 0)      //うまのり状態異常があれば
             {
-                Boya.text += "？\n";
+                statusText.text += "？\n";
             }
             else if (Eizyo[7] < 0)
             {
-                Boya.text += "<color=#0000FF80>？</color>";
+                statusText.text += "<color=#0000FF80>？</color>";
             }
             else
             {
-                Boya.text += "<color=#FF000080>？</color>";
+                statusText.text += "<color=#FF000080>？</color>";
             }
         }
         else
@@ -477,103 +473,103 @@ public partial class BattleCtrl : MonoBehaviour
                 bufPer = bufPer + 3;
             if (Eizyo[5] == 0)      //うまのり状態異常があれば
             {
-                Boya.text = bufPer.ToString() + "\n";
+                statusText.text = bufPer.ToString() + "\n";
             }
             else if (Eizyo[5] < 0)
             {
-                Boya.text = "<color=#0000FF80>" + (bufPer + Eizyo[5]).ToString() + "</color>\n";
+                statusText.text = "<color=#0000FF80>" + (bufPer + Eizyo[5]).ToString() + "</color>\n";
             }
             else
             {
-                Boya.text = "<color=#FF000080>" + (bufPer + Eizyo[5]).ToString() + "</color>\n";
+                statusText.text = "<color=#FF000080>" + (bufPer + Eizyo[5]).ToString() + "</color>\n";
             }
             bufPer = GManager.instance.galData[EgalID, 2];    //賢さ
             if (Esinka == 1)    //おこり
                 bufPer = bufPer + 2;
             if (Eizyo[6] == 0)      //かしこさ状態異常があれば
             {
-                Boya.text += bufPer.ToString() + "\n";
+                statusText.text += bufPer.ToString() + "\n";
             }
             else if (Eizyo[6] < 0)
             {
-                Boya.text += "<color=#0000FF80>" + (bufPer + Eizyo[6]).ToString() + "</color>\n";
+                statusText.text += "<color=#0000FF80>" + (bufPer + Eizyo[6]).ToString() + "</color>\n";
             }
             else
             {
-                Boya.text += "<color=#FF000080>" + (bufPer + Eizyo[6]).ToString() + "</color>\n";
+                statusText.text += "<color=#FF000080>" + (bufPer + Eizyo[6]).ToString() + "</color>\n";
             }
             bufPer = GManager.instance.galData[EgalID, 3];    //器用さ
             if (Esinka == 1)    //おこり
                 bufPer = bufPer + 3;
             if (Eizyo[7] == 0)      //あやつり状態異常があれば
             {
-                Boya.text += bufPer.ToString();
+                statusText.text += bufPer.ToString();
             }
             else if (Eizyo[7] < 0)
             {
-                Boya.text += "<color=#0000FF80>" + (bufPer + Eizyo[7]).ToString() + "</color>";
+                statusText.text += "<color=#0000FF80>" + (bufPer + Eizyo[7]).ToString() + "</color>";
             }
             else
             {
-                Boya.text += "<color=#FF000080>" + (bufPer + Eizyo[7]).ToString() + "</color>";
+                statusText.text += "<color=#FF000080>" + (bufPer + Eizyo[7]).ToString() + "</color>";
             }
         }
 
-        Boya = Bstatus.transform.Find("BstatusT").GetComponent<TextMeshProUGUI>();
-        int Hogosaki = GManager.instance.Item[11] + 1;
+        statusText = Bstatus.transform.Find("BstatusT").GetComponent<TextMeshProUGUI>();
+        int hosei = GManager.instance.Item[11] + 1;
         // Item[11] picks the medal multiplier. Item[11] + 1 gives 1, 2, 3 or more, and the value 3
         // is remapped to 4. For example, Item[11] = 2 with 5 medals adds 5 * 4 = 20 to each shown
         // stat.
-        if (Hogosaki == 3)
-            Hogosaki = 4;         //勇気と人気が逆なので
+        if (hosei == 3)
+            hosei = 4;         //勇気と人気が逆なので
 
-        // The shown ally stat is base + medals * Hogosaki, plus the sinka bonus, plus the
+        // The shown ally stat is base + medals * hosei, plus the sinka bonus, plus the
         // modifier. Only the display is computed here; party data is not changed.
-        int bufStatus = GManager.instance.galData[galID, 1] + GManager.instance.party[selectMember, 11] * Hogosaki;        //力
+        int bufStatus = GManager.instance.galData[galID, 1] + GManager.instance.party[selectMember, 11] * hosei;        //力
         if (sinka == 1)
             bufStatus = bufStatus + 3;
         if (izyo[5] == 0)      //うまのり状態異常があれば
         {
-            Boya.text = bufStatus.ToString() + "\n";
+            statusText.text = bufStatus.ToString() + "\n";
         }
         else if (izyo[5] < 0)
         {
-            Boya.text = "<color=#0000FF80>"+ (bufStatus + izyo[5]).ToString() + "</color>\n";
+            statusText.text = "<color=#0000FF80>"+ (bufStatus + izyo[5]).ToString() + "</color>\n";
         }
         else
         {
-            Boya.text = "<color=#FF000080>" + (bufStatus + izyo[5]).ToString() + "</color>\n";
+            statusText.text = "<color=#FF000080>" + (bufStatus + izyo[5]).ToString() + "</color>\n";
         }
-        bufStatus = GManager.instance.galData[galID, 2] + GManager.instance.party[selectMember, 11] * Hogosaki;        //賢さ
+        bufStatus = GManager.instance.galData[galID, 2] + GManager.instance.party[selectMember, 11] * hosei;        //賢さ
         if (sinka == 1)     //おこり
             bufStatus = bufStatus + 2;
         if (izyo[6] == 0)      //かしこさ状態異常があれば
         {
-            Boya.text += bufStatus.ToString() + "\n";
+            statusText.text += bufStatus.ToString() + "\n";
         }
         else if (izyo[6] < 0)
         {
-            Boya.text = Boya.text + "<color=#0000FF80>" + (bufStatus + izyo[6]).ToString() + "</color>\n";
+            statusText.text = statusText.text + "<color=#0000FF80>" + (bufStatus + izyo[6]).ToString() + "</color>\n";
         }
         else
         {
-            Boya.text = Boya.text + "<color=#FF000080>" + (bufStatus + izyo[6]).ToString() + "</color>\n";
+            statusText.text = statusText.text + "<color=#FF000080>" + (bufStatus + izyo[6]).ToString() + "</color>\n";
         }
 
-        bufStatus = GManager.instance.galData[galID, 3] + GManager.instance.party[selectMember, 11] * Hogosaki;        //器用さ
+        bufStatus = GManager.instance.galData[galID, 3] + GManager.instance.party[selectMember, 11] * hosei;        //器用さ
         if (sinka == 1)     //おこり
             bufStatus = bufStatus + 3;
         if (izyo[7] == 0)      //あやつり状態異常があれば
         {
-            Boya.text += bufStatus.ToString();
+            statusText.text += bufStatus.ToString();
         }
         else if (izyo[7] < 0)
         {
-            Boya.text = Boya.text + "<color=#0000FF80>" + (bufStatus + izyo[7]).ToString() + "</color>";
+            statusText.text = statusText.text + "<color=#0000FF80>" + (bufStatus + izyo[7]).ToString() + "</color>";
         }
         else
         {
-            Boya.text = Boya.text + "<color=#FF000080>" + (bufStatus + izyo[7]).ToString() + "</color>";
+            statusText.text = statusText.text + "<color=#FF000080>" + (bufStatus + izyo[7]).ToString() + "</color>";
         }
 
         slEHp.value = Ehp;  　　//HPゲージの数値を更新
@@ -600,8 +596,8 @@ public partial class BattleCtrl : MonoBehaviour
     //リザルト終了
     void cameraD()
     {
-        int landLen = GManager.instance.party.GetLength(0);
-        for (int i = 0; i < landLen; i++)
+        int partyLen = GManager.instance.party.GetLength(0);
+        for (int i = 0; i < partyLen; i++)
         {
             // Party members at 0 HP are raised to 1 before healing, so the cooking heal adds to at
             // least 1 and no one leaves battle at 0.
@@ -610,7 +606,7 @@ public partial class BattleCtrl : MonoBehaviour
         }
         if (GManager.instance.Item[13] != 0)                //料理
         {
-            for (int i = 0; i < landLen; i++)
+            for (int i = 0; i < partyLen; i++)
             {
                 int bufHp = GManager.instance.party[i, 2];       //現在HP取得
                 int bufHpMax = GManager.instance.party[i, 3];    //最大HP取得
@@ -632,7 +628,7 @@ public partial class BattleCtrl : MonoBehaviour
         // After the heal to full, Tint chooses the next dungeon scene and place.
         if(GManager.instance.placeNo == 5)           //レイド
         {
-            for (int i = 0; i < landLen; i++)
+            for (int i = 0; i < partyLen; i++)
             {
                 int bufHpMax = GManager.instance.party[i, 3];    //最大HP取得
                 GManager.instance.party[i, 2] = bufHpMax;           //現在HPを最大に代入
@@ -705,7 +701,7 @@ public partial class BattleCtrl : MonoBehaviour
             // selectMember is set to -1 so nothing uses a party row after the battle ends.
             selectMember = -1;
             moneyTCom.text = GManager.instance.money.ToString();
-            DG.Tweening.Sequence ResultSeq = DOTween.Sequence();
+            Sequence ResultSeq = DOTween.Sequence();
             ResultSeq.Append(Camera.main.transform.DOLocalMove(new Vector3(0, 6.3f, -18f), 0.7f))
                 .Join(Camera.main.transform.DORotate(new Vector3(25, 0, 0), 0.7f));
             ResultSeq.OnComplete(() =>  //リザルト終了後、シーンを再ロード
@@ -748,7 +744,7 @@ public partial class BattleCtrl : MonoBehaviour
         var BCtitle = ObjCard[1].transform.Find("BCtitle").GetComponent<TextMeshProUGUI>();
         var BCgp = ObjCard[1].transform.Find("BCgp").GetComponent<TextMeshProUGUI>();
 
-        DG.Tweening.Sequence sequence = DOTween.Sequence()
+        DOTween.Sequence()
             .Append(ObjCard[1].transform.DORotate(new Vector3(0, 90, 0), 0.25f)    //ドットウィン設定
             .SetEase(Ease.InOutQuad))
             .AppendCallback(() =>

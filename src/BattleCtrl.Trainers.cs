@@ -467,7 +467,7 @@ public partial class BattleCtrl : MonoBehaviour
             Esinka = 1;
         }
         // HP grows by 3 per level above 1: base 20 at Lv 4 gives 20 + 3 * 3 = 29.
-        Ehp = GManager.instance.galData[EgalID, 0] + (EgalLv - 1) * 3; ;
+        Ehp = GManager.instance.galData[EgalID, 0] + (EgalLv - 1) * 3;
         EhpMax = Ehp;
         slEHp.maxValue = Ehp;
         slEHp.value = Ehp;
@@ -531,7 +531,7 @@ public partial class BattleCtrl : MonoBehaviour
             galhpMax = GManager.instance.party[0, 3];
 
             // Uses EgalID and EgalLv as they already stand; nothing here recomputes them.
-            Ehp = GManager.instance.galData[EgalID, 0] + (EgalLv - 1) * 3; ;
+            Ehp = GManager.instance.galData[EgalID, 0] + (EgalLv - 1) * 3;
             EhpMax = Ehp;
             gp = 1;
             gpMax = 1;
@@ -588,30 +588,30 @@ public partial class BattleCtrl : MonoBehaviour
     /// </summary>
     int CalcEgalLv(int placeNo, int stageNo)
     {
-        int EgalLv = 1;
+        int level = 1;
 
         if (trainerId != 0)
         {
             // First matching substring wins; a mapName that matches none gives level 1.
             if (GManager.instance.mapName.Contains("Forest"))
             {
-                EgalLv = 1 + TtemochiNo;
+                level = 1 + TtemochiNo;
             }
             else if (GManager.instance.mapName.Contains("Cave"))
             {
-                EgalLv = 3 + TtemochiNo;
+                level = 3 + TtemochiNo;
             }
             else if (GManager.instance.mapName.Contains("Snow"))
             {
-                EgalLv = 5 + TtemochiNo;
+                level = 5 + TtemochiNo;
             }
             else if (GManager.instance.mapName.Contains("Umi"))
             {
-                EgalLv = 8 + TtemochiNo;
+                level = 8 + TtemochiNo;
             }
             else if (GManager.instance.mapName.Contains("CLoad"))
             {
-                EgalLv = 11 + TtemochiNo;
+                level = 11 + TtemochiNo;
             }
         }
         else
@@ -619,36 +619,36 @@ public partial class BattleCtrl : MonoBehaviour
             switch (placeNo)
             {
                 case 1:
-                    EgalLv = 1;
+                    level = 1;
                     break;
                 case 2:
-                    EgalLv = 3;
+                    level = 3;
                     break;
                 case 3:
-                    EgalLv = 5;
+                    level = 5;
                     break;
                 case 4:
-                    EgalLv = 8;
+                    level = 8;
                     break;
                 case 6:
-                    EgalLv = 11;
+                    level = 11;
                     break;
                 default:
-                    EgalLv = 1;
+                    level = 1;
                     break;
             }
             // The two checks add up: stage 4 to 6 adds 1, stage 7 and above adds 3.
             if (stageNo >= 4)
             {
-                EgalLv++;
+                level++;
             }
             if (stageNo >= 7)
             {
-                EgalLv += 2;
+                level += 2;
             }
 
         }
-        return EgalLv;
+        return level;
     }
     /// <summary>
     /// Deals three distinct random item cards (ids 8 to 15) and moves into the "rerik" state.
@@ -682,10 +682,10 @@ public partial class BattleCtrl : MonoBehaviour
                 = ObjCard[g].transform.Find("BCsetu").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI statusTitle
                 = ObjCard[g].transform.Find("BCtitle").GetComponent<TextMeshProUGUI>();
-            Image Object = ObjCard[g].GetComponent<Image>();
+            Image cardImage = ObjCard[g].GetComponent<Image>();
             // Sprite keys are 1-based: item id 8 uses "item9".
-            string animeName = "item" + (ItemLinup[g] + 1).ToString();
-            Object.sprite = ResourceManager.instance.card[animeName];
+            string cardName = "item" + (ItemLinup[g] + 1).ToString();
+            cardImage.sprite = ResourceManager.instance.card[cardName];
             statusTitle.text = GManager.instance.ItemName[GManager.instance.Language, ItemLinup[g]];
             statusSetu.text = GManager.instance.ItemSetu[GManager.instance.Language, ItemLinup[g]];
 

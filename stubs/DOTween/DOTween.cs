@@ -207,6 +207,3 @@ namespace DG.Tweening
         public static int DOKill(this Component c, bool complete = false) => DOTween.Kill(c, complete);
     }
 }
-
-namespace DG.Tweening.Core { internal static class CoreNamespace { } }
-namespace DG.Tweening.Plugins.Options { internal static class OptionsNamespace { } }
