@@ -173,22 +173,21 @@ public partial class BattleCtrl : MonoBehaviour
     {
         // noName holds the possessive joiner for the current language, 0 to 4. Any other value
         // leaves it unchanged.
-        int j = GManager.instance.Language;
-        switch (j)
+        switch (GManager.instance.Language)
         {
-            case (0):
+            case 0:
                 noName = "の";
                 break;
-            case (1):
+            case 1:
                 noName = "'s ";
                 break;
-            case (2):
+            case 2:
                 noName = "的";
                 break;
-            case (3):
+            case 3:
                 noName = "的";
                 break;
-            case (4):
+            case 4:
                 noName = "의 ";
                 break;
         }
@@ -298,11 +297,9 @@ public partial class BattleCtrl : MonoBehaviour
                 // Leaving here also skips the party compaction at the end of Start.
                 return;
             }
-            // The same story cell is tested twice. This branch only runs in stage 5 at place 6 on
-            // the first visit, when hasi is 0, affection is above 30, player is not 2 and the
-            // partner, 0 or 1, has a talk for it.
-            if (GManager.instance.placeNo == 6 && GManager.instance.stage == 5 && GManager.instance.storyPar[GManager.instance.partner, 11] == 0
-                                                       && GManager.instance.storyPar[GManager.instance.partner, 11] == 0)
+            // This branch only runs in stage 5 at place 6 on the first visit, when hasi is 0,
+            // affection is above 30, player is not 2 and the partner, 0 or 1, has a talk for it.
+            if (GManager.instance.placeNo == 6 && GManager.instance.stage == 5 && GManager.instance.storyPar[GManager.instance.partner, 11] == 0)
             {
                 if (GManager.instance.hasi == 0
                      && GManager.instance.LovePar[GManager.instance.player, GManager.instance.partner] > 30

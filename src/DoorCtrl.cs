@@ -12,7 +12,7 @@ public class DoorCtrl : MonoBehaviour
 
     [SerializeField] int iconNo; // 配置するマップチップの番号
 
-    string mapName; // 読み込むマップの名前
+    string mapSuffix; // マップ名の後ろにつける番号
 
     public Flowchart flowchart;//fungulフローチャート
 
@@ -43,20 +43,20 @@ public class DoorCtrl : MonoBehaviour
 
             // Depths 3 and 9 and the boss map always load layout "-1"; other depths pick "-2" or
             // "-3" at random, since Random.Range with ints excludes the upper bound 4.
-            if (GManager.instance.stage == 3 || GManager.instance.stage == 9 || GManager.instance.stage == 10) mapName = "-1";
+            if (GManager.instance.stage == 3 || GManager.instance.stage == 9 || GManager.instance.stage == 10) mapSuffix = "-1";
             else
             {
 
-                int m = Random.Range(2, 4); mapName = "-" + m; // マップ名の後ろにつける番号をランダムに
+                int m = Random.Range(2, 4); mapSuffix = "-" + m; // マップ名の後ろにつける番号をランダムに
 
             }
 
             // 次に移動するマップの名前を決める
-            if (GManager.instance.placeNo == 1) GManager.instance.mapName = "Forest" + mapName;
-            if (GManager.instance.placeNo == 2) GManager.instance.mapName = "Cave" + mapName;
-            if (GManager.instance.placeNo == 3) GManager.instance.mapName = "Snow" + mapName;
-            if (GManager.instance.placeNo == 4) GManager.instance.mapName = "Umi" + mapName;
-            if (GManager.instance.placeNo == 6) GManager.instance.mapName = "CLoad" + mapName;
+            if (GManager.instance.placeNo == 1) GManager.instance.mapName = "Forest" + mapSuffix;
+            if (GManager.instance.placeNo == 2) GManager.instance.mapName = "Cave" + mapSuffix;
+            if (GManager.instance.placeNo == 3) GManager.instance.mapName = "Snow" + mapSuffix;
+            if (GManager.instance.placeNo == 4) GManager.instance.mapName = "Umi" + mapSuffix;
+            if (GManager.instance.placeNo == 6) GManager.instance.mapName = "CLoad" + mapSuffix;
 
             //言語設定
             if(GManager.instance.Language!=0&&!GManager.instance.mapName.Contains("L1")&&!GManager.instance.mapName.Contains("L2")&&!GManager.instance.mapName.Contains("L3")&&!GManager.instance.mapName.Contains("L4"))

@@ -41,7 +41,7 @@ public class EffectManager : MonoBehaviour
 
     public static EffectManager effectManager;
 
-    Vector3 positionl;
+    Vector3 position;
 
     /// <summary>
     /// Only the first instance survives scene loads and is stored in effectManager. Any later copy
@@ -89,44 +89,41 @@ public class EffectManager : MonoBehaviour
             // swaps sides, 13 lands at the raised spot on the other side.
             if ((key == 5) || (key == 7) || (key == 8) || (key == 9) || (key == 10) || (key == 12) || (key == 13))
             {
-                positionl = new Vector3(-2.7f, 1.8f, -6.5f);
+                position = new Vector3(-2.7f, 1.8f, -6.5f);
             }
             else if (key == 16)
             {
-                positionl = new Vector3(-2.7f, 0.5f, -6.5f);
-                // This overwrites the line above, so key 16 always ends at y 1.8, the same spot as
-                // the raised group.
-                positionl = new Vector3(-2.7f, 1.8f, -6.5f);
+                // Key 16 sits at y 1.8, the same spot as the raised group.
+                position = new Vector3(-2.7f, 1.8f, -6.5f);
             }else if(key==20||key==21)
             {
                 // Ids 20 and 21 sit highest and closer to the camera on both sides (y 3.5, z
                 // -5.5). They play no sound.
-                positionl = new Vector3(-2.7f, 3.5f, -5.5f);
+                position = new Vector3(-2.7f, 3.5f, -5.5f);
             }
             else
             {
-                positionl = new Vector3(-2.7f, 0.8f, -6.5f);
+                position = new Vector3(-2.7f, 0.8f, -6.5f);
             }
         }
         else
         {
             if ((key == 5) || (key == 7) || (key == 8) || (key == 9) || (key == 10) || (key == 12) || (key == 13))
             {
-                positionl = new Vector3(3.2f, 1.6f, -5.5f);
+                position = new Vector3(3.2f, 1.6f, -5.5f);
             }
             else if (key == 16)
             {
-                positionl = new Vector3(3.2f, 0.3f, -5.5f);
-                // This also overwrites the line above, so key 16 always ends at y 1.6 here.
-                positionl = new Vector3(3.2f, 1.6f, -5.5f);
+                // Key 16 also sits at y 1.6 here.
+                position = new Vector3(3.2f, 1.6f, -5.5f);
             }
             else if (key == 20 || key == 21)
             {
-                positionl = new Vector3(3.2f, 3.5f, -5.5f);
+                position = new Vector3(3.2f, 3.5f, -5.5f);
             }
             else
             {
-                positionl = new Vector3(3.2f, 0.6f, -5.5f);
+                position = new Vector3(3.2f, 0.6f, -5.5f);
             }
         }
 
@@ -136,94 +133,94 @@ public class EffectManager : MonoBehaviour
         {
             case 1:
                 audioSource.PlayOneShot(kakutou);
-                Instantiate(Fxkakutou, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxkakutou, position, Quaternion.Euler(-90, 0, 0));
                 break;
             // PlayOneShot overlaps clips, so the second call layers the attack sound on top
             // instead of cutting the first.
             case 2:
                 audioSource.PlayOneShot(hikari);
-                Instantiate(FxIn, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxIn, position, Quaternion.Euler(-90, 0, 0));
                 audioSource.PlayOneShot(attack);
                 break;
             case 3:
                 audioSource.PlayOneShot(mahi);
-                Instantiate(Fxmahi, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxmahi, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 4:
                 audioSource.PlayOneShot(kakutou);
-                Instantiate(Fxzyuku, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxzyuku, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 5:
                 audioSource.PlayOneShot(kikai);
-                Instantiate(Fxkikai, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxkikai, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 6:
                 audioSource.PlayOneShot(attack);
-                Instantiate(Fxkemono, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxkemono, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 7:
                 audioSource.PlayOneShot(hikari);
-                Instantiate(FxYou, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxYou, position, Quaternion.Euler(-90, 0, 0));
                 audioSource.PlayOneShot(attack);
                 break;
             case 8:
                 audioSource.PlayOneShot(miryo);
-                Instantiate(FxMero, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxMero, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 9:
                 audioSource.PlayOneShot(touketu);
-                Instantiate(FxKori, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxKori, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 10:
                 audioSource.PlayOneShot(zyou);
-                Instantiate(FxPu, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxPu, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 11:
                 audioSource.PlayOneShot(goust);
-                Instantiate(Fxayakasi, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxayakasi, position, Quaternion.Euler(-90, 0, 0));
                 audioSource.PlayOneShot(attack);
                 break;
             case 12:
                 audioSource.PlayOneShot(down);
-                Instantiate(FxPu, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxPu, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 13:
                 audioSource.PlayOneShot(heal);
-                Instantiate(FxStar, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxStar, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 14:
                 audioSource.PlayOneShot(doku);
-                Instantiate(Fxdoku, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxdoku, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 15:
                 audioSource.PlayOneShot(attack);
-                Instantiate(Fxattack, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxattack, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 16:
                 audioSource.PlayOneShot(kakutou);
-                Instantiate(FxHikou, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxHikou, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 17:
                 audioSource.PlayOneShot(heal);
-                Instantiate(FxHeal, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxHeal, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 18:
                 audioSource.PlayOneShot(heal);
-                Instantiate(FxHeal, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(FxHeal, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 19:
                 audioSource.PlayOneShot(doku);
-                Instantiate(Fxdoku2, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxdoku2, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 20:
-                Instantiate(Fxbatugun, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxbatugun, position, Quaternion.Euler(-90, 0, 0));
                 break;
             case 21:
-                Instantiate(Fximaiti, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fximaiti, position, Quaternion.Euler(-90, 0, 0));
                 break;
             // Id 99 reuses the attack particles without any sound.
             case 99:
-                Instantiate(Fxattack, positionl, Quaternion.Euler(-90, 0, 0));
+                Instantiate(Fxattack, position, Quaternion.Euler(-90, 0, 0));
                 break;
         }
     }

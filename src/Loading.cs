@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 public class Loading : MonoBehaviour
 {
 
-    private string mapName;
+    private string mapSuffix;
     private int rnd;
 
     [SerializeField] private GameObject load1;
@@ -69,9 +69,9 @@ public class Loading : MonoBehaviour
             else GManager.instance.stage = GManager.instance.placeNo;
 
             GManager.instance.isWalk = false;
-            // Clearing the local name matters only to the else branch, which is the only place it
+            // Clearing the suffix matters only to the else branch, which is the only place it
             // is read.
-            mapName = "";
+            mapSuffix = "";
         }
 
         else if (GManager.instance.nextScene.Contains("Room") && GManager.instance.stage == 0)
@@ -86,7 +86,7 @@ public class Loading : MonoBehaviour
             else if (GManager.instance.mapName.Contains("CLoad")) GManager.instance.stage = 5;
 
             GManager.instance.isWalk = false;
-            mapName = "";
+            mapSuffix = "";
         }
 
         else if (GManager.instance.nextScene == "Title")
@@ -107,14 +107,14 @@ public class Loading : MonoBehaviour
             if (!GManager.instance.mapName.Contains("-"))
             {
                 rnd = UnityEngine.Random.Range(2, 4);
-                mapName = "-" + rnd.ToString();
-                GManager.instance.mapName = GManager.instance.nextScene + mapName + GManager.instance.Lan;
+                mapSuffix = "-" + rnd.ToString();
+                GManager.instance.mapName = GManager.instance.nextScene + mapSuffix + GManager.instance.Lan;
             }
             else
             {
                 // This field is only written in the branch above, so here it is always "" and the
                 // map name is just nextScene. DelayMethod then appends Lan.
-                GManager.instance.mapName = GManager.instance.nextScene + mapName;
+                GManager.instance.mapName = GManager.instance.nextScene + mapSuffix;
             }
         }
 

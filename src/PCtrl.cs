@@ -341,27 +341,27 @@ public class PCtrl : MonoBehaviour
                     }
 
                     GManager.instance.money += GManager.instance.selectKekka;
-                    string ppp ="";
+                    string unit ="";
                     // Any Language value outside 0 to 4 leaves the unit empty, so only the number
                     // is shown.
                     if(GManager.instance.Language == 0)
                     {
-                        ppp = "プリ";
+                        unit = "プリ";
                     }
                     else if((GManager.instance.Language == 2) || (GManager.instance.Language == 3))
                     {
-                        ppp = "普莉";
+                        unit = "普莉";
                     }
                     else if(GManager.instance.Language == 1)
                     {
-                        ppp = "Puri";
+                        unit = "Puri";
                     }
                     else if(GManager.instance.Language == 4)
                     {
-                        ppp = "프리";
+                        unit = "프리";
                     }
 
-                    string messages = GManager.instance.selectKekka.ToString() +  ppp;//prii
+                    string messages = GManager.instance.selectKekka.ToString() +  unit;//prii
                     flowchart.SetStringVariable("message", messages);
                     // Leaving walk state stops FixedUpdate movement and blocks a second Submit
                     // until the dialogue sets the state back.
@@ -375,8 +375,7 @@ public class PCtrl : MonoBehaviour
                     // must have at least seven entries.
                     GManager.instance.selectKekka = Random.Range(0, 7);//0～6
                     GManager.instance.Item[GManager.instance.selectKekka]++;
-                    string mm = GManager.instance.ItemName[GManager.instance.Language, GManager.instance.selectKekka];
-                    flowchart.SetStringVariable("message", mm);
+                    flowchart.SetStringVariable("message", GManager.instance.ItemName[GManager.instance.Language, GManager.instance.selectKekka]);
                     GManager.instance.gameState = "item";//会話中
                     flowchart.SendFungusMessage("item");
                 }
@@ -399,7 +398,7 @@ public class PCtrl : MonoBehaviour
         }
     }
 
-    IEnumerator Panime(float flame)
+    IEnumerator Panime(float waitTime)
     {
         // The state is read before playerAnim is replaced, so the check below reflects the clip
         // that was playing when Submit was pressed.
@@ -408,7 +407,7 @@ public class PCtrl : MonoBehaviour
         if (GManager.instance.player == 0)//いつも
         {
             playerAnim = player1.GetComponent<Animator>();
-            if (currentState.IsName(("poke2-1")))
+            if (currentState.IsName("poke2-1"))
             {
                 // If the hero is already in the first pose, a second press plays the jump (-3) for
                 // scene-changing spots, or the -4 clip for money, item and slot value 6.
@@ -429,7 +428,7 @@ public class PCtrl : MonoBehaviour
         if (GManager.instance.player == 1)
         {
             playerAnim = player2.GetComponent<Animator>();
-            if (currentState.IsName(("poke1-1")))
+            if (currentState.IsName("poke1-1"))
             {
                 if ((GManager.instance.map[0] != 2) && (GManager.instance.map[0] != 1) && (GManager.instance.map[0] != 6))//再度ジャンプ
                 {
@@ -448,7 +447,7 @@ public class PCtrl : MonoBehaviour
         if (GManager.instance.player == 2)
         {
             playerAnim = player31.GetComponent<Animator>();
-            if (currentState.IsName(("tomoe1-1")))
+            if (currentState.IsName("tomoe1-1"))
             {
                 // The third hero switches between two bodies, so the pose clip plays on whichever
                 // object is active.
@@ -472,7 +471,7 @@ public class PCtrl : MonoBehaviour
             }
         }
         // The wait lets the pose play out before the scene changes.
-        yield return new WaitForSeconds(flame);
+        yield return new WaitForSeconds(waitTime);
         // Money and item results stay in this scene. Every other value loads a scene named by
         // place plus the language suffix; placeNo 5 or an unlisted place loads nothing.
         if ((GManager.instance.map[0] != 2) && (GManager.instance.map[0] != 1))
@@ -716,7 +715,7 @@ public class PCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// No caller is shown; it may be invoked from an animation or dialogue event.
+    /// Called by name from the Fungus blocks box and item.
     /// </summary>
     void pAnim()
     {
@@ -749,8 +748,6 @@ public class PCtrl : MonoBehaviour
         }
 
         talk.SetActive(false);
-
-        Vector3 fxPos2 = icons[0].transform.position + Vector3.up * 0.5f;
 
         icons[0].SetActive(false);//お宝なし
         // A hidden spot sends no OnTriggerExit, so the touch it set is cleared here.

@@ -137,10 +137,10 @@ public class ResourceManager : MonoBehaviour
             // The "a" variant is stored only when it exists, so callers must check the key before
             // using it.
             name += "a";
-            Sprite eh = Resources.Load<Sprite>(name);
-            if (eh != null)
+            Sprite variant = Resources.Load<Sprite>(name);
+            if (variant != null)
             {
-                card[name] = eh;
+                card[name] = variant;
             }
         }
         // Key galcard51 continues the numbering past the loop, for the empty slot.

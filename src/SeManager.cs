@@ -66,7 +66,6 @@ public class SeManager : MonoBehaviour
     /// </summary>
     public void PlaySE(SEType type)
     {
-        AudioSource audio = GetComponent<AudioSource>();
         // Inspecterで設定したAudioClipを再生します
 
         if (type == SEType.enter)

@@ -48,8 +48,7 @@ public class Title : MonoBehaviour
 
         transform.DOLocalMoveY(-75f, 0.5f);
 
-        Vector3 tpos = new Vector3(2.4f, 2f, -5.5f);
-        GameObject fx = Instantiate(FXlove, tpos, Quaternion.Euler(-90f, 0f, 0f));
+        GameObject fx = Instantiate(FXlove, new Vector3(2.4f, 2f, -5.5f), Quaternion.Euler(-90f, 0f, 0f));
         fx.transform.localScale = Vector3.one * 3f;
 
 

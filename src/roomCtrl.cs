@@ -17,7 +17,7 @@ public class roomCtrl : MonoBehaviour
 
     // ゲームマネージャー等
     public static roomCtrl instance;
-    public Fungus.Flowchart flowchart;
+    public Flowchart flowchart;
     public Camera mainCamera;
     GameObject saveData;
     public GameObject FxStar;
@@ -653,37 +653,37 @@ public class roomCtrl : MonoBehaviour
                     else if (GManager.instance.selectKekka == 2)
                     {
                         // ※達成率を取得
-                        int z = 0;
-                        // Each registered entry from 1 to 50 adds 2, so z is a percentage. For
-                        // example, 35 entries give 70, which takes the "z >= 70" line. Only all 50
-                        // entries reach 100.
+                        int ZuCom = 0;
+                        // Each registered entry from 1 to 50 adds 2, so ZuCom is a percentage.
+                        // For example, 35 entries give 70, which takes the "ZuCom >= 70" line.
+                        // Only all 50 entries reach 100.
                         for (int i = 1; i < 51; i++)
                         {
                             if (GManager.instance.zukan[i] == 1)
                             {
-                                z += 2;
+                                ZuCom += 2;
                             }
                         }
                         flowchart.SetIntegerVariable("zukan", 0);
                         switch (GManager.instance.Language)
                         {
                             case 0:
-                                message = "今の図鑑は達成率は" + z + "％ね。\n";
+                                message = "今の図鑑は達成率は" + ZuCom + "％ね。\n";
                                 break;
                             case 1:
-                                message = "The current Encyclopedia completion rate is " + z + "%.\n";
+                                message = "The current Encyclopedia completion rate is " + ZuCom + "%.\n";
                                 break;
                             case 2:
-                                message = "目前圖鑑達成率是" + z + "％喔。\n";
+                                message = "目前圖鑑達成率是" + ZuCom + "％喔。\n";
                                 break;
                             case 3:
-                                message = "目前图鉴达成率是" + z + "％哦。\n";
+                                message = "目前图鉴达成率是" + ZuCom + "％哦。\n";
                                 break;
                             case 4:
-                                message = "현재 도감 달성률은 " + z + "%야.\n";
+                                message = "현재 도감 달성률은 " + ZuCom + "%야.\n";
                                 break;
                         }
-                        if (z == 100)
+                        if (ZuCom == 100)
                         {
                             flowchart.SetIntegerVariable("hyozyo", 2);
                             switch (GManager.instance.Language)
@@ -713,7 +713,7 @@ public class roomCtrl : MonoBehaviour
                                 flowchart.SetIntegerVariable("zukan", 1);
                             }
                         }
-                        else if (z >= 70)
+                        else if (ZuCom >= 70)
                         {
                             flowchart.SetIntegerVariable("hyozyo", 1);
                             switch (GManager.instance.Language)
@@ -735,7 +735,7 @@ public class roomCtrl : MonoBehaviour
                                     break;
                             }
                         }
-                        else if (z >= 50)
+                        else if (ZuCom >= 50)
                         {
                             flowchart.SetIntegerVariable("hyozyo", 1);
                             switch (GManager.instance.Language)
@@ -937,12 +937,12 @@ public class roomCtrl : MonoBehaviour
                     GManager.instance.Item[6] = 3;
                     // Counts the same range as syuppatu, so the bonus granted matches the message
                     // shown in the bonus window.
-                    int z = 0;
+                    int ZuCom = 0;
                     for (int i = 1; i <= 50; i++)
                     {
                         if (GManager.instance.zukan[i] == 1)
                         {
-                            z += 2;
+                            ZuCom += 2;
                         }
                     }
                     // Option 0 grants everything and option 1 grants money only. Any other option
@@ -951,9 +951,9 @@ public class roomCtrl : MonoBehaviour
                     if (GManager.instance.selectKekka == 0)
                     {
                         // ※獲得
-                        if (z >= 20)
+                        if (ZuCom >= 20)
                         {
-                            if (z == 100)
+                            if (ZuCom == 100)
                             {
                                 // Items 0 to 7 all rise, by 5 at 100% and by 1 otherwise.
                                 for(int j = 0; j <= 7; j++)
@@ -970,12 +970,12 @@ public class roomCtrl : MonoBehaviour
                             }
                         }
                         // ※お金
-                        if (z >= 40)
+                        if (ZuCom >= 40)
                         {
-                            if (z >= 100)
+                            if (ZuCom >= 100)
                             {
                                 GManager.instance.money += 1000;
-                            }else if (z >= 60)
+                            }else if (ZuCom >= 60)
                             {
                                 GManager.instance.money += 600;
                             }
@@ -985,7 +985,7 @@ public class roomCtrl : MonoBehaviour
                             }
                         }
                         // ※ラインアップ
-                        if (z >= 60)
+                        if (ZuCom >= 60)
                         {
                             // Adds 3 here, and idou adds 1 more. After the reset in Update sets
                             // party[0, 1] to 0, it goes 0 → 3 → 4, which reaches the extra stat
@@ -993,7 +993,7 @@ public class roomCtrl : MonoBehaviour
                             GManager.instance.party[0, 1] += 3;
                         }
                         // ※メダル
-                        if (z >= 80)
+                        if (ZuCom >= 80)
                         {
                             GManager.instance.party[0, 11] += 1;
                         }
@@ -1001,13 +1001,13 @@ public class roomCtrl : MonoBehaviour
                     else if (GManager.instance.selectKekka == 1)
                     {
                         // ※お金
-                        if (z >= 40)
+                        if (ZuCom >= 40)
                         {
-                            if (z >= 100)
+                            if (ZuCom >= 100)
                             {
                                 GManager.instance.money += 1000;
                             }
-                            else if (z >= 60)
+                            else if (ZuCom >= 60)
                             {
                                 GManager.instance.money += 600;
                             }
@@ -1859,16 +1859,16 @@ public class roomCtrl : MonoBehaviour
         bonusMes = message;
         // The integer overload excludes its maximum, giving 1 to 6. Values 4, 5 and 6 all take the
         // last branch.
-        int u = Random.Range(1, 7);
-        if (u == 0)
+        int rnd = Random.Range(1, 7);
+        if (rnd == 0)
         {
             flowchart.SendFungusMessage("go1");
         }
-        else if (u == 1)
+        else if (rnd == 1)
         {
             flowchart.SendFungusMessage("go2");
         }
-        else if (u == 2)
+        else if (rnd == 2)
         {
             if (GManager.instance.partner == 1)
             {
@@ -1883,7 +1883,7 @@ public class roomCtrl : MonoBehaviour
                 flowchart.SendFungusMessage("go1");
             }
         }
-        else if (u == 3)
+        else if (rnd == 3)
         {
             if (GManager.instance.player == 1)
             {

@@ -1,4 +1,4 @@
-// Issue "Wild battles": start, moves, pass, switch, items, win, loss, and the rules they rest on.
+// Wild battles: start, moves, pass, switch, items, win, loss, and the rules they rest on.
 using System.Collections;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue "Game data": InitDatabase fills every table from src/Resources/database.txt.
+// Game data: InitDatabase fills every table from src/Resources/database.txt.
 using System.IO;
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue "Field maps": entering, walking, the event spot, doors, gate, fall zone, bridge and menus.
+// Field maps: entering, walking, the event spot, doors, gate, fall zone, bridge and menus.
 using System.Linq;
 using TMPro;
 using UnityEngine;

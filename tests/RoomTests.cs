@@ -1,4 +1,4 @@
-// Issue "Home room": entering, menu cursor, departure, encyclopedia, talks and system menu.
+// Home room: entering, menu cursor, departure, encyclopedia, talks and system menu.
 using System.Linq;
 using TMPro;
 using UnityEngine;

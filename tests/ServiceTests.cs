@@ -1,4 +1,4 @@
-// Issue "Trainers, bosses, rest house, market, casino and reward cards".
+// Trainers, bosses, rest house, market, casino and reward cards.
 using System.Linq;
 using TMPro;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue "Build, stand-ins and the start": boot, title menu, loading screen, save and load.
+// The start: boot, title menu, loading screen, save and load.
 using System.IO;
 using System.Linq;
 using UnityEngine;
