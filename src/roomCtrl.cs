@@ -263,22 +263,18 @@ public class roomCtrl : MonoBehaviour
                     // 出発
                     if (GManager.instance.selectKekka == 0)
                     {
-                        // 出発
-                        if (GManager.instance.selectKekka == 0)
+                        // The first departure plays the longer "go" scene. Later departures use
+                        // go-2.
+                        if(GManager.instance.storyGo == 0)
                         {
-                            // The first departure plays the longer "go" scene. Later departures
-                            // use go-2.
-                            if(GManager.instance.storyGo == 0)
-                            {
-                                GManager.instance.gameState = "talk";
-                                flowchart.SendFungusMessage("go");
-                                GManager.instance.storyGo = 1;
-                            }
-                            else
-                            {
-                                GManager.instance.gameState = "talk";
-                                flowchart.SendFungusMessage("go-2");
-                            }
+                            GManager.instance.gameState = "talk";
+                            flowchart.SendFungusMessage("go");
+                            GManager.instance.storyGo = 1;
+                        }
+                        else
+                        {
+                            GManager.instance.gameState = "talk";
+                            flowchart.SendFungusMessage("go-2");
                         }
                     }
                     // アルバム
@@ -1943,7 +1939,7 @@ public class roomCtrl : MonoBehaviour
         anime = 1;
         // The sprite swaps at the 90° midpoint, when the card is edge-on, so the change is not
         // seen. The second half turns it back face-on.
-        var seq = DOTween.Sequence()
+        DOTween.Sequence()
                 .Append(cardImage.transform.DORotate(new Vector3(0, 90, 0), 0.25f).SetEase(Ease.InOutQuad))
                 .AppendCallback(() =>
                 {
